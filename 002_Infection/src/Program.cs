@@ -1,0 +1,19 @@
+namespace Infection
+{
+    /// <summary>
+    /// Entry point: runs the game until it exits, then disposes it.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            using (Game1 game = new Game1())
+            {
+                game.Run();
+            }
+        }
+    }
+}
