@@ -7,7 +7,7 @@ namespace Infection {
     class BackgroundDrawings : EntityDrawingModel {
         Background Background1;
 
-        public BackgroundDrawings() : base(0, DrawingTypes.ABSOLUTE_POSITION_SIZE) {
+        public BackgroundDrawings() : base(0, DrawingTypes.CLOSEUP_RECTANGLE) {
         }
 
         /// <summary>

@@ -91,96 +91,96 @@ namespace Infection
             switch (Level)
             {
                 case Levels.LEVEL1:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture12, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture11, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture12, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture11, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.32f, 0.26F);
                     break;
 
 
                 case Levels.LEVEL2:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture3, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture1, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture10, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture3, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture1, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture10, 0.32f, 0.26F);
                     break;
 
                 case Levels.LEVEL3:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture8, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture11, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture8, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture11, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.32f, 0.26F);
 
                     break;
 
                 case Levels.LEVEL4:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture7, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture9, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture1, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture7, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture9, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture1, 0.32f, 0.26F);
 
 
                     break;
                 case Levels.LEVEL5:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture5, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture1, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture5, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture1, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.32f, 0.26F);
 
                     break;
 
                 case Levels.LEVEL6:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture8, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture15, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture8, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture15, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.32f, 0.26F);
 
                     break;
 
                 case Levels.LEVEL7:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture5, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture11, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture5, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture11, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.32f, 0.26F);
                     break;
 
                 case Levels.LEVEL8:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture5, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture11, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture10, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture5, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture11, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture10, 0.32f, 0.26F);
                     break;
 
                 case Levels.LEVEL9:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture5, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture14, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture5, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture14, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.32f, 0.26F);
                     break;
                 case Levels.LEVEL10:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture8, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture13, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture8, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture13, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.32f, 0.26F);
                     break;
 
                 case Levels.LEVEL11:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture4, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture11, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture10, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture4, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture11, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture10, 0.32f, 0.26F);
                     break;
 
                 case Levels.LEVEL12:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture4, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture15, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture9, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture4, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture15, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture9, 0.32f, 0.26F);
                     break;
 
                 case Levels.LEVEL13:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture3, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture2, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture1, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture3, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture2, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture1, 0.32f, 0.26F);
                     break;
                 case Levels.LEVEL14:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture8, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture15, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture1, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture8, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture15, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture1, 0.32f, 0.26F);
                     break;
 
                 case Levels.LEVEL15:
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture5, 0.5f, 0.24f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture10, 0.4f, 0.25f);
-                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityTypes.BACKGROUND, BackgroundTexture1, 0.32f, 0.26F);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture5, 0.5f, 0.24f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture10, 0.4f, 0.25f);
+                    CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.BACKGROUNDS, BackgroundTexture1, 0.32f, 0.26F);
                     break;
 
             }

@@ -39,6 +39,7 @@ namespace Infection
         public List<CellLimbLink> CellLimbLinkList;
         public LocalCellularCooperation LocalCellularCooperation1;
         public CellularCooperatingSystem CellularCooperatingSystem1;
+        public ExternalVirusCellularSensor SensorMap;
         /// <summary>
         /// This is shared scratch space for every distance search below, so two searches on the
         /// same cell must not run at once.
@@ -64,6 +65,7 @@ namespace Infection
             LocalCellularNeighborhood = new List<Cell>();
             CellCellLinkList = new List<CellCellLink>();
             CellLimbLinkList = new List<CellLimbLink>();
+            SensorMap = new ExternalVirusCellularSensor();
             // Every list is created here so the search and reach helpers never need a null check
             // before DestroyEntity runs.
             Alive = true;

@@ -17,7 +17,7 @@ namespace Infection
 
         // Constructor
         public CellCellPlasmaBridgeDrawings()
-            : base(4, DrawingTypes.IMAGE_NOCENTERED)
+            : base(4, DrawingTypes.ROTATED_RECTANGLE)
         {
         }
 

@@ -26,7 +26,7 @@ namespace Infection
         /// <summary>
         /// Constructor of CellDrawings.
         /// </summary>
-        public CellDrawings() : base(2, EntityDrawingModel.DrawingType0) { }
+        public CellDrawings() : base(2, DrawingTypes.FIXED_RECTANGLE) { }
 
         // Other methods 
 
@@ -41,7 +41,7 @@ namespace Infection
             {
                 // The user's TCell is drawn taller than wide, 2 by 2.6 radii. Its origin sits
                 // 1.6/2.6 of the way down the texture so that it rotates around the body centre.
-                this.DrawingType = EntityDrawingModel.DrawingType2;
+                this.DrawingType = DrawingTypes.ROTATED_RECTANGLE;
 
                 Origin.X = Cell1.CellTexture.Width / 2f;
                 Origin.Y = Cell1.CellTexture.Height * 1.6f / 2.6f;
@@ -51,7 +51,7 @@ namespace Infection
             }
             else
             {
-                DrawingType = EntityDrawingModel.DrawingType0;
+                DrawingType = DrawingTypes.FIXED_RECTANGLE;
 
                 SetDrawingProperties(Cell1.CellTexture, Cell1.Position, 2 * Cell1.Radius, 2*Cell1.Radius, Color.White);
                 // Health is cast to byte to tint the cell grey, so it is expected to be in 0–255.

@@ -16,7 +16,7 @@ namespace Infection
         //------------------------------------------------------------------------------
         //Default constructor.
         public CellLimbPlasmaBridgeDrawings()
-            : base(5, HiveMind1.DrawingTypes.ROTATION)
+            : base(5, HiveMind1.DrawingTypes.ROTATED_RECTANGLE)
         {
         }
 

@@ -22,6 +22,7 @@ namespace Infection
         CREDITS, ADVERTISING, END_OF_TRIAL,
     }
     public enum LimbBehaviorStates { SEARCHING, REACHING, RETRACTING, }
+    public enum LimbInteractionPropertyTypes { MOVE_SPEED, }
     public enum ParticleTypes
     {
         STATIC_ENVIRONMENT_PARTICLE, ROTATING_ENVIRONMENT_PARTICLE, STATIC_ORGANIC_PIECE_PARTICLE, ROTATING_ORGANIC_PIECE_PARTICLE,
@@ -45,7 +46,6 @@ namespace Infection
     public enum LocalCellularCooperationTypes { TYPE_A_LOCAL_COOPERATION, TYPE_B_LOCAL_COOPERATION, TYPE_C_LOCAL_COOPERATION, TYPE_E_LOCAL_COOPERATION, TYPE_F_LOCAL_COOPERATION }
     public enum LocalTypeACooperationStates { RETRACTING, HUNTING, ATTACKING, RESTING }
     public enum LocalTypeBCooperationStates { RETRACTING, HUNTING, ATTACKING, RESTING }
-    public enum LocalTypeECooperationStates { RETRACTING, HUNTING, ATTACKING, RESTING }
     public enum LocalTypeFCooperationStates { RETRACTING, HUNTING, ATTACKING, RESTING }
     /// <summary>
     /// In this way we index the projectiles

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using HiveMind1;
 using DynamicalEnvironment;
@@ -90,17 +89,17 @@ namespace Infection
 
 
             
-            ((InputManager)CellularUniverse1.Managers[(int)ManagersTypes.INPUT_MANAGER]).IsActive = true;
-            ((InputManager)CellularUniverse1.Managers[(int)ManagersTypes.INPUT_MANAGER]).IsVisible = true;
-            ((CameraManager)CellularUniverse1.Managers[(int)ManagersTypes.CAMERA_MANAGER]).IsActive = false;
-            ((CameraManager)CellularUniverse1.Managers[(int)ManagersTypes.CAMERA_MANAGER]).IsVisible = false;
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)ManagersTypes.PARTICLE_GENERATOR_MANAGER]).IsActive = false;
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)ManagersTypes.PARTICLE_GENERATOR_MANAGER]).IsVisible = false;
+            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).IsActive = true;
+            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).IsVisible = true;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsActive = false;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsVisible = false;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsActive = false;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsVisible = false;
             // Simulation processes stay paused and entities hidden while the input manager is
             // active and visible; StartGame then takes over from this state.
             CellularUniverse1.CurrentProcessSpace.IsActive = false;
             CellularUniverse1.CurrentEntitySpace.IsVisible = false;
-            ((InputManager)CellularUniverse1.Managers[(int)ManagersTypes.INPUT_MANAGER]).StartGame();
+            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).StartGame();
             
         }
         /// <summary>

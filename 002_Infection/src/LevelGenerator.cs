@@ -61,7 +61,7 @@ namespace Infection
 
         public void LoadLevels()
         {
-            Device = ((InputManager)CellularUniverse1.Managers[(int)Managers.INPUT_MANAGER]).Device;
+            Device = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Device;
 
             if (Device == null || !Device.IsConnected) return;
 
@@ -113,11 +113,11 @@ namespace Infection
         public void StartLevel()
         {
 
-            ((CameraManager)CellularUniverse1.Managers[(int)Managers.CAMERA_MANAGER]).IsActive = true;
-            ((CameraManager)CellularUniverse1.Managers[(int)Managers.CAMERA_MANAGER]).IsVisible = true;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsActive = true;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsVisible = true;
             
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Managers.PARTICLE_GENERATOR_MANAGER]).IsActive = true;
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Managers.PARTICLE_GENERATOR_MANAGER]).IsVisible = true;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsActive = true;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsVisible = true;
             
             CellularUniverse1.CurrentProcessSpace.IsActive = true;
             CellularUniverse1.CurrentEntitySpace.IsVisible = true;
@@ -127,11 +127,11 @@ namespace Infection
 
         public void PauseLevel()
         {
-            ((CameraManager)CellularUniverse1.Managers[(int)Managers.CAMERA_MANAGER]).IsActive = false;
-            ((CameraManager)CellularUniverse1.Managers[(int)Managers.CAMERA_MANAGER]).IsVisible = false;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsActive = false;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsVisible = false;
             
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Managers.PARTICLE_GENERATOR_MANAGER]).IsActive = false;
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Managers.PARTICLE_GENERATOR_MANAGER]).IsVisible = false;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsActive = false;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsVisible = false;
             
             CellularUniverse1.CurrentProcessSpace.IsActive = false;
             CellularUniverse1.CurrentEntitySpace.IsVisible = false;
@@ -372,11 +372,11 @@ namespace Infection
 
         public void EndLevel()
         {
-            ((CameraManager)CellularUniverse1.Managers[(int)Managers.CAMERA_MANAGER]).IsActive = false;
-            ((CameraManager)CellularUniverse1.Managers[(int)Managers.CAMERA_MANAGER]).IsVisible = false;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsActive = false;
+            ((CameraManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.CAMERA_MANAGER]).IsVisible = false;
             
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Managers.PARTICLE_GENERATOR_MANAGER]).IsActive = false;
-            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Managers.PARTICLE_GENERATOR_MANAGER]).IsVisible = false;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsActive = false;
+            ((ParticleGeneratorManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER]).IsVisible = false;
 
             CellularUniverse1.CurrentProcessSpace.IsActive = false;
             CellularUniverse1.CurrentEntitySpace.IsVisible = false;
@@ -387,7 +387,7 @@ namespace Infection
 
         public void SaveLevels(float Evaluation)
         {
-            TCellControl TCellControl1 = ((InputManager)CellularUniverse1.Managers[(int)Managers.INPUT_MANAGER]).TCellControl1;
+            TCellControl TCellControl1 = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1;
 
             if ((int)CurrentLevel < 14 && LevelsData[(int)CurrentLevel + 1] == -1)
             {
@@ -406,7 +406,7 @@ namespace Infection
                 LevelsData[(int)CurrentLevel] = Evaluation;
             }
 
-            Device = ((InputManager)CellularUniverse1.Managers[(int)Managers.INPUT_MANAGER]).Device;
+            Device = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Device;
 
             if (Device == null || !Device.IsConnected ) return;
 

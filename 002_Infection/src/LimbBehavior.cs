@@ -24,6 +24,16 @@ namespace Infection {
 
 
 
+        // LIMB INTERACTION PROPERTIES
+        /// <summary>
+        /// Properties of the searching and retracting states, indexed by LimbInteractionPropertyTypes.
+        /// A limb keeps the move speed LimbGenerator gave it for its cell type in either state.
+        /// </summary>
+        public float[] SearchingLimbInteractionTypes { get { return new float[] { Limb1.MovementSpeed }; } }
+        public float[] RetractingLimbInteractionTypes { get { return new float[] { Limb1.MovementSpeed }; } }
+
+
+
         // CONSTRUCTOR METHOD
         public LimbBehavior(int ProcessFamilyName, Limb Limb1)
             : base(ProcessFamilyName) {

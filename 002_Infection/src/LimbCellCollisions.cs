@@ -12,7 +12,7 @@ namespace Infection
         HiveMind1.CircleCircleIntersectionGeometry CollisionGeometry;
 
         public LimbCellCollisions()
-            : base((int)UniverseProcessFamilyNames.LIMBS, (int)UniverseProcessFamilyNames.CELLS)
+            : base((int)Cellular_Universe_Entities.LIMBS, (int)Cellular_Universe_Entities.CELLS)
         {
             this.CollisionGeometry = new HiveMind1.CircleCircleIntersectionGeometry();
         }
@@ -76,7 +76,7 @@ namespace Infection
                                 // Only the player's cell makes the controller vibrate.
                                 if (Limb1.Cell1.CellType == CellTypes.USER_CONTROLLED_TCELL)
                                 {
-                                    ((InputManager)CurrentUniverse.Managers[(int)UniverseManagerNames.INPUT_MANAGER]).Vibrate(15, .2f);
+                                    ((InputManager)CurrentUniverse.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Vibrate(15, .2f);
                                 }
                                 // For healthy cells, a normal infected target is absorbed through
                                 // a bridge and the limb is consumed. A bomb variant releases 10

@@ -182,11 +182,11 @@ namespace Infection
 
             //Create Limb
             Limb Limb1;
-            Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.LIMB, Position);
+            Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.LIMBS, Position);
 
             //Add Behavior
             LimbBehavior LimbBehavior1;
-            LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.LIMB_BEHAVIOR, Limb1);
+            LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, Limb1);
             // The state is set before ChangeDirection, which may depend on it.
             LimbBehavior1.LimbBehaviorState = LimbBehaviorStates.SEARCHING;
             LimbBehavior1.ChangeDirection();
@@ -195,11 +195,11 @@ namespace Infection
             CellLimbPlasmaBridge CellLimbPlasmaBridge1;
             // The bridge starts at the cell centre and ends at the limb, sized from the cell
             // radius.
-            CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.CELLLIMBPLASMABRIDGE, Cell1.Radius, Cell1.Position, Limb1.Position, GetBridgeTexture(Cell1));
+            CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, Cell1.Radius, Cell1.Position, Limb1.Position, GetBridgeTexture(Cell1));
 
             //AddLink
             CellLimbLink CellLimbLink1;
-            CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.CELLLIMBLINK, Cell1, Limb1, CellLimbPlasmaBridge1);
+            CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, Cell1, Limb1, CellLimbPlasmaBridge1);
 
             //Set Limb State Per Cell
             switch (Cell1.CellType)
@@ -280,7 +280,7 @@ namespace Infection
                 Position.Y = Cell2.Position.Y;
 
                 //Create Limb
-                Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.LIMB, Position);
+                Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.LIMBS, Position);
 
 
                 // Reach uses fixed multipliers of Cell1's radius whatever its type, unlike the
@@ -290,7 +290,7 @@ namespace Infection
 
                 //Add Behavior
                 LimbBehavior LimbBehavior1;
-                LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.LIMB_BEHAVIOR, Limb1);
+                LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, Limb1);
 
                 // Only T-cells and movers get a limb that searches again at speed 4. Every other
                 // type retracts at speed 2 with no target, so its limb heads home.
@@ -311,11 +311,11 @@ namespace Infection
 
                 //Create Bridge
                 CellLimbPlasmaBridge CellLimbPlasmaBridge1;
-                CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.CELLLIMBPLASMABRIDGE, Cell1.Radius, Cell1.Position, Limb1.Position, GetBridgeTexture(Cell1));
+                CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, Cell1.Radius, Cell1.Position, Limb1.Position, GetBridgeTexture(Cell1));
 
                 //AddLink
                 CellLimbLink CellLimbLink1;
-                CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.CELLLIMBLINK, Cell1, Limb1, CellLimbPlasmaBridge1);
+                CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, Cell1, Limb1, CellLimbPlasmaBridge1);
             }
         }
         
@@ -357,14 +357,14 @@ namespace Infection
                 Position.Y = Cell1.Position.Y;
 
                 //Create Limb
-                Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.LIMB, Position);
+                Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.LIMBS, Position);
 
                 Limb1.SearchingReach = 2 * Cell2.Radius;
                 Limb1.ReachingReach = 5 * Cell2.Radius;
 
                 //Add Behavior
                 LimbBehavior LimbBehavior1;
-                LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.LIMB_BEHAVIOR, Limb1);
+                LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, Limb1);
 
                 if (Cell2.CellType == CellTypes.USER_CONTROLLED_TCELL || Cell2.CellType == CellTypes.MOVER_HEALTHY_CELL)
                 {
@@ -384,11 +384,11 @@ namespace Infection
 
                 //Create Bridge
                 CellLimbPlasmaBridge CellLimbPlasmaBridge1;
-                CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.CELLLIMBPLASMABRIDGE, Cell2.Radius, Cell2.Position, Limb1.Position, GetBridgeTexture(Cell2));
+                CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, Cell2.Radius, Cell2.Position, Limb1.Position, GetBridgeTexture(Cell2));
 
                 //AddLink
                 CellLimbLink CellLimbLink1;
-                CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.CELLLIMBLINK, Cell2, Limb1, CellLimbPlasmaBridge1);
+                CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, Cell2, Limb1, CellLimbPlasmaBridge1);
 
             }
         }
@@ -414,13 +414,13 @@ namespace Infection
                 if (CellCellPlasmaBridge1.Cell1.Alive == true)
                 {
                     //Create Limb
-                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.LIMB, Position);
+                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.LIMBS, Position);
 
                     Limb1.SearchingReach = 2 * CellCellPlasmaBridge1.Cell1.Radius;
                     Limb1.ReachingReach = 5 * CellCellPlasmaBridge1.Cell1.Radius;
 
                     //Add Behavior
-                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.LIMB_BEHAVIOR, Limb1);
+                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, Limb1);
 
                     if (CellCellPlasmaBridge1.Cell1.CellType == CellTypes.USER_CONTROLLED_TCELL || CellCellPlasmaBridge1.Cell1.CellType == CellTypes.MOVER_HEALTHY_CELL)
                     {
@@ -437,22 +437,22 @@ namespace Infection
                     LimbBehavior1.ChangeDirection();
 
                     //Create Bridge
-                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.CELLLIMBPLASMABRIDGE, CellCellPlasmaBridge1.Cell1.Radius, CellCellPlasmaBridge1.Cell1.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
+                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, CellCellPlasmaBridge1.Cell1.Radius, CellCellPlasmaBridge1.Cell1.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
 
                     //AddLink
-                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.CELLLIMBLINK, CellCellPlasmaBridge1.Cell1, Limb1, CellLimbPlasmaBridge1);
+                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, CellCellPlasmaBridge1.Cell1, Limb1, CellLimbPlasmaBridge1);
                 }
 
                 if (CellCellPlasmaBridge1.Cell2.Alive == true)
                 {
                     //Create Limb
-                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.LIMB, Position);
+                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.LIMBS, Position);
 
                     Limb1.SearchingReach = 2 * CellCellPlasmaBridge1.Cell2.Radius;
                     Limb1.ReachingReach = 5 * CellCellPlasmaBridge1.Cell2.Radius;
 
                     //Add Behavior
-                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.LIMB_BEHAVIOR, Limb1);
+                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, Limb1);
 
                     if (CellCellPlasmaBridge1.Cell2.CellType == CellTypes.USER_CONTROLLED_TCELL || CellCellPlasmaBridge1.Cell2.CellType == CellTypes.MOVER_HEALTHY_CELL)
                     {
@@ -470,10 +470,10 @@ namespace Infection
 
 
                     //Create Bridge
-                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.CELLLIMBPLASMABRIDGE, CellCellPlasmaBridge1.Cell2.Radius, CellCellPlasmaBridge1.Cell2.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
+                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, CellCellPlasmaBridge1.Cell2.Radius, CellCellPlasmaBridge1.Cell2.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
 
                     //AddLink
-                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.CELLLIMBLINK, CellCellPlasmaBridge1.Cell2, Limb1, CellLimbPlasmaBridge1);
+                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, CellCellPlasmaBridge1.Cell2, Limb1, CellLimbPlasmaBridge1);
 
                 }
             }
@@ -497,13 +497,13 @@ namespace Infection
                 if (CellCellPlasmaBridge1.Cell1.Alive == true)
                 {
                     //Create Limb
-                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.LIMB, Position);
+                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.LIMBS, Position);
 
                     Limb1.SearchingReach = 2 * CellCellPlasmaBridge1.Cell1.Radius;
                     Limb1.ReachingReach = 5 * CellCellPlasmaBridge1.Cell1.Radius;
 
                     //Add Behavior
-                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.LIMB_BEHAVIOR, Limb1);
+                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, Limb1);
 
                     if (CellCellPlasmaBridge1.Cell1.CellType == CellTypes.USER_CONTROLLED_TCELL || CellCellPlasmaBridge1.Cell1.CellType == CellTypes.MOVER_HEALTHY_CELL)
                     {
@@ -520,22 +520,22 @@ namespace Infection
                     LimbBehavior1.ChangeDirection();
 
                     //Create Bridge
-                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.CELLLIMBPLASMABRIDGE, CellCellPlasmaBridge1.Cell1.Radius, CellCellPlasmaBridge1.Cell1.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
+                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, CellCellPlasmaBridge1.Cell1.Radius, CellCellPlasmaBridge1.Cell1.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
 
                     //AddLink
-                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.CELLLIMBLINK, CellCellPlasmaBridge1.Cell1, Limb1, CellLimbPlasmaBridge1);
+                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, CellCellPlasmaBridge1.Cell1, Limb1, CellLimbPlasmaBridge1);
                 }
 
                 if (CellCellPlasmaBridge1.Cell2.Alive == true)
                 {
                     //Create Limb
-                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.LIMB, Position);
+                    Limb1 = (Limb)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.LIMBS, Position);
 
                     Limb1.SearchingReach = 2 * CellCellPlasmaBridge1.Cell2.Radius;
                     Limb1.ReachingReach = 5 * CellCellPlasmaBridge1.Cell2.Radius;
 
                     //Add Behavior
-                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.LIMB_BEHAVIOR, Limb1);
+                    LimbBehavior1 = (LimbBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, Limb1);
 
                     if (CellCellPlasmaBridge1.Cell2.CellType == CellTypes.USER_CONTROLLED_TCELL || CellCellPlasmaBridge1.Cell2.CellType == CellTypes.MOVER_HEALTHY_CELL)
                     {
@@ -553,10 +553,10 @@ namespace Infection
 
 
                     //Create Bridge
-                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(EntityNames.CELLLIMBPLASMABRIDGE, CellCellPlasmaBridge1.Cell2.Radius, CellCellPlasmaBridge1.Cell2.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
+                    CellLimbPlasmaBridge1 = (CellLimbPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, CellCellPlasmaBridge1.Cell2.Radius, CellCellPlasmaBridge1.Cell2.Position, Limb1.Position, GetBridgeTexture(CellCellPlasmaBridge1));
 
                     //AddLink
-                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(ProcessNames.CELLLIMBLINK, CellCellPlasmaBridge1.Cell2, Limb1, CellLimbPlasmaBridge1);
+                    CellLimbLink1 = (CellLimbLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, CellCellPlasmaBridge1.Cell2, Limb1, CellLimbPlasmaBridge1);
 
                 }
             }

@@ -12,7 +12,7 @@ namespace Infection
         Microsoft.Xna.Framework.Vector2 Origin;
         //Default constructor.
         public ParticleDrawings()
-            : base(6, HiveMind1.DrawingTypes.NO_ROTATION)
+            : base(6, HiveMind1.DrawingTypes.FIXED_RECTANGLE)
         {
         }
         //Function called when drawing the particle object.
@@ -25,7 +25,7 @@ namespace Infection
             {
                 //We must have this information for each object, since there might not be a entity model
                 //defined for all objects.
-                DrawingType = HiveMind1.DrawingTypes.ROTATION;
+                DrawingType = HiveMind1.DrawingTypes.ROTATED_RECTANGLE;
                 //Cast the current entity (The actual particle entity) to the local particle variable.
                 Particle1 = (Particle)CurrentEntity;
                 //Draw the particle color...
@@ -62,7 +62,7 @@ namespace Infection
             {
                 //We must have this information for each object, since there might not be a entity model
                 //defined for all objects.
-                DrawingType = HiveMind1.DrawingTypes.NO_ROTATION;
+                DrawingType = HiveMind1.DrawingTypes.FIXED_RECTANGLE;
                 //Call all base properties.
                 SetDrawingProperties(Particle1.ParticleTexture,
                                      Particle1.Position,

@@ -122,7 +122,7 @@ namespace Infection {
 
             // Jitters the radius by -25%..+25%: a radius of 20 becomes 15..25.
             Radius = Radius + (-Radius / 4) + (Radius / 2) * (float)CellularUniverse1.Randomness.NextDouble();
-            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityFamilies.PARTICLES, ParticlePosition, Radius, GetParticleTexture(ParticleTypes.STATIC_ORGANIC_PIECE_PARTICLE));
+            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PARTICLES, ParticlePosition, Radius, GetParticleTexture(ParticleTypes.STATIC_ORGANIC_PIECE_PARTICLE));
             
             // CreateEntity can return null, and then no processes are attached.
             if (ParticleReference == null) return;  //========================================================================EXIT
@@ -135,10 +135,10 @@ namespace Infection {
 
 
             // COMPONENTS CREATION
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_POSITION_UPDATING_BEHAVIORS, ParticleReference);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, ParticleReference);
             // Damping of 0.96 per step on movement and none on rotation.
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_ACCELERATION_DYNAMICS, ParticleReference, true, 0.96f, false, 0f);
-            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_BEHAVIORS, ParticleReference);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, ParticleReference, true, 0.96f, false, 0f);
+            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.PARTICLE_BEHAVIORS, ParticleReference);
 
             // PARTICLE BEHAVIOR DETAILS
             ParticleBehaviorReference.Decay = true;
@@ -161,7 +161,7 @@ namespace Infection {
             RotationSpeed = -1.5f + 3 * (float)CellularUniverse1.Randomness.NextDouble();
 
             Radius = Radius + (-Radius / 4) + (Radius / 2) * (float)CellularUniverse1.Randomness.NextDouble();
-            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityFamilies.PARTICLES, ParticlePosition, Radius, GetParticleTexture(ParticleTypes.ROTATING_ORGANIC_PIECE_PARTICLE));
+            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PARTICLES, ParticlePosition, Radius, GetParticleTexture(ParticleTypes.ROTATING_ORGANIC_PIECE_PARTICLE));
 
             if (ParticleReference == null) return;  //========================================================================EXIT
 
@@ -174,11 +174,11 @@ namespace Infection {
 
 
             // COMPONENTS CREATION
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_POSITION_UPDATING_BEHAVIORS, ParticleReference);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, ParticleReference);
             // Both movement and spin are damped by 0.94 per step, slowing slightly faster than
             // static pieces.
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_ACCELERATION_DYNAMICS, ParticleReference, true, 0.94f, true, 0.94f);
-            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_BEHAVIORS, ParticleReference);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, ParticleReference, true, 0.94f, true, 0.94f);
+            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.PARTICLE_BEHAVIORS, ParticleReference);
 
             // PARTICLE BEHAVIOR DETAILS
             ParticleBehaviorReference.Decay = true;
@@ -250,16 +250,16 @@ namespace Infection {
             Radius = 20 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
             // Not checked for null, unlike the organic particles, so a full family would fail
             // below.
-            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityFamilies.PARTICLES, Position, Radius, GetParticleTexture(ParticleTypes.STATIC_ENVIRONMENT_PARTICLE));
+            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PARTICLES, Position, Radius, GetParticleTexture(ParticleTypes.STATIC_ENVIRONMENT_PARTICLE));
             
             // COMPONENT CREATION
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_POSITION_UPDATING_BEHAVIORS, ParticleReference);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, ParticleReference);
             // A factor of 1 means no damping, so the particle drifts at constant speed until it
             // leaves the view.
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_ACCELERATION_DYNAMICS, ParticleReference, true, 1f, false, 0f);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, ParticleReference, true, 1f, false, 0f);
             ParticleReference.Speed.X = Speed.X;
             ParticleReference.Speed.Y = Speed.Y;
-            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_BEHAVIORS, ParticleReference);
+            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.PARTICLE_BEHAVIORS, ParticleReference);
 
             // PARTICLE BEHAVIOR DETAILS
             ParticleBehaviorReference.Decay = false;
@@ -296,16 +296,16 @@ namespace Infection {
 
             // Radius 35..50.
             Radius = 35 + 15 * (float)CellularUniverse1.Randomness.NextDouble();
-            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)EntityFamilies.PARTICLES, Position, Radius, GetParticleTexture(ParticleTypes.ROTATING_ENVIRONMENT_PARTICLE));
+            ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PARTICLES, Position, Radius, GetParticleTexture(ParticleTypes.ROTATING_ENVIRONMENT_PARTICLE));
             
             // COMPONENT CREATION
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_POSITION_UPDATING_BEHAVIORS, ParticleReference);
-            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_ACCELERATION_DYNAMICS, ParticleReference, true, 1f, true, 1f);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, ParticleReference);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, ParticleReference, true, 1f, true, 1f);
             ParticleReference.Speed.X = Speed.X;
             ParticleReference.Speed.Y = Speed.Y;
             // Slow spin in -0.04..0.04.
             ParticleReference.RotationSpeed = -0.04f + 0.08f * (float)CellularUniverse1.Randomness.NextDouble();
-            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)ProcessFamilies.PARTICLE_BEHAVIORS, ParticleReference);
+            ParticleBehaviorReference = (ParticleBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.PARTICLE_BEHAVIORS, ParticleReference);
 
             // PARTICLE BEHAVIOR DETAILS
             ParticleBehaviorReference.Decay = false;

@@ -11,7 +11,7 @@ namespace Infection {
 
 
         // CONSTRUCTOR METHOD
-        public ParticleViewCollisions() : base((int)EntityFamilies.PARTICLES) { }
+        public ParticleViewCollisions() : base((int)Cellular_Universe_Entities.PARTICLES) { }
 
 
 

@@ -45,7 +45,7 @@ namespace Infection
         /// <summary>
         /// Constructor of ProjectileBridgeCollisions.
         /// </summary>
-        public ProjectileBridgeCollisions() : base((int)ProjectileFamilies.PROJECTILES,(int)CellCellPlasmaBridgeFamilies.CELL_CELL_PLASMA_BRIDGES) 
+        public ProjectileBridgeCollisions() : base((int)Cellular_Universe_Entities.PROJECTILES,(int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES) 
         {
             // Create CollisionGeometry;
             CollisionGeometry = new CircleSegmentIntersectionGeometry();
@@ -146,7 +146,7 @@ namespace Infection
 
                                 // The sound plays only when the hit is inside the drawing zone.
                                 // The particles are generated either way.
-                                if (CellularUniverse.DrawingZone.Contains((int)Projectile1.Position.X, (int)Projectile1.Position.Y))
+                                if (CurrentUniverse.Drawings.InsideDrawingZone(ref Projectile1.Position))
                                 {
                                     ((CellularUniverse)CurrentUniverse).SoundGenerator1.GenerateBreakingSound();
                                 }
@@ -157,7 +157,7 @@ namespace Infection
                             {
                                 ((CellularUniverse)CurrentUniverse).ParticleGenerator1.GenerateStaticOrganicParticles(Projectile1.Position, Projectile1.Radius, 9, false);
                                 
-                                if (CellularUniverse.DrawingZone.Contains((int)Projectile1.Position.X, (int)Projectile1.Position.Y))
+                                if (CurrentUniverse.Drawings.InsideDrawingZone(ref Projectile1.Position))
                                 {
                                     ((CellularUniverse)CurrentUniverse).SoundGenerator1.GenerateMovingSound();
                                 }

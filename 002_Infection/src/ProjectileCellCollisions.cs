@@ -5,8 +5,8 @@ using System;
 
 namespace Infection {
     /// <summary>
-    /// Resolves hits between projectiles (family 1) and cells (family 2): moving trash pops
-    /// infected cells or shoves healthy ones, and viruses infect healthy cells.
+    /// Resolves hits between projectiles (family 1) and cells (family 2): moving antibodies pop
+    /// infected cells or shove healthy ones, and viruses infect healthy cells.
     /// </summary>
     class ProjectileCellCollisions : BinaryCollisionModel {
         Projectile Projectile1;
@@ -41,10 +41,10 @@ namespace Infection {
                     // Requires overlap deeper than 5 * Coefficient, so barely touching circles do
                     // not count.
                     if (CollisionGeometry.RadialDistance < CollisionGeometry.RadiusSum - 5 * GlobalVariables.Coefficient) {
-                        // Trash only acts while it is moving and never on the player's T cell; a
-                        // stopped piece of debris is harmless.
-                        if (Projectile1.ProjectileType == ProjectileTypes.TRASH && Cell1.CellType != CellTypes.USER_CONTROLLED_TCELL && (Projectile1.Speed.X != 0 || Projectile1.Speed.Y != 0)) {
-                            // An infected cell hit by debris bursts: bomb types release 20 viruses
+                        // An antibody only acts while it is moving and never on the player's T
+                        // cell; a stopped one is harmless.
+                        if (Projectile1.ProjectileType == ProjectileTypes.ANTIBODY && Cell1.CellType != CellTypes.USER_CONTROLLED_TCELL && (Projectile1.Speed.X != 0 || Projectile1.Speed.Y != 0)) {
+                            // An infected cell hit by an antibody bursts: bomb types release 20 viruses
                             // of their type, others release 15 matching their cooperation type.
                             if (Cell1.Infected) {
                                 if (Cell1.CellType == CellTypes.TYPE_A_BOMB_INFECTED_CELL) {
@@ -83,11 +83,11 @@ namespace Infection {
                                 ((CellularUniverse)CurrentUniverse).ProjectileGenerator1.KillProjectile(Projectile1);
                             } else {
                                 // A healthy cell is pushed along the collision axis by 10 *
-                                // Coefficient and its sensor records the trash, then the debris is
+                                // Coefficient and its sensor records the hit, then the antibody is
                                 // consumed.
                                 Cell1.Speed.X += 10 * GlobalVariables.Coefficient * CollisionGeometry.SegmentVector.X;
                                 Cell1.Speed.Y += 10 * GlobalVariables.Coefficient * CollisionGeometry.SegmentVector.Y;
-                                // Records the trash hit in the cell's sensor map.
+                                // Records the hit in the cell's sensor map.
                                 Cell1.SensorMap.InsertVirus(ExternalVirusCellularSensor.VirusTypes.TRASH);
                                 ((CellularUniverse)CurrentUniverse).ParticleGenerator1.GenerateStaticOrganicParticles(Projectile1.Position, Projectile1.Radius, 9, false);
                                 // The moving sound is tied to the projectile's position, not the

@@ -13,7 +13,7 @@ namespace Infection
         private Vector2 Origin;
 
         public ProjectileDrawings()
-            : base(1, DrawingTypes.NORMAL)
+            : base(1, DrawingTypes.FIXED_RECTANGLE)
         {
         }
 
@@ -22,7 +22,7 @@ namespace Infection
             Projectile1 = (Projectile)CurrentEntity;         
             if (Projectile1.Directed)
             {
-                DrawingType = DrawingTypes.DIRECTED_ROTATION;
+                DrawingType = DrawingTypes.ROTATED_RECTANGLE;
                 // The origin is in texture pixels; for example a 32 by 16 texture turns about (16,
                 // 8).
                 Origin.X = Projectile1.ProjectileTexture.Width / 2f;
@@ -35,7 +35,7 @@ namespace Infection
             }
             else
             {
-                DrawingType = DrawingTypes.NORMAL;
+                DrawingType = DrawingTypes.FIXED_RECTANGLE;
                 SetDrawingProperties(Projectile1.ProjectileTexture,
                         Projectile1.Position, 2 * Projectile1.Radius,
                         2 * Projectile1.Radius, Color.White);

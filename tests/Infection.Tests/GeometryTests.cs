@@ -1,0 +1,42 @@
+using HiveMind1;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+namespace Infection.Tests
+{
+    public class GeometryTests
+    {
+        [Fact]
+        public void CircleCircleGivesOverlapAndPushDirection()
+        {
+            CircleCircleIntersectionGeometry Geometry = new CircleCircleIntersectionGeometry();
+            Vector2 Center1 = new Vector2(0, 0), Center2 = new Vector2(4, 0);
+            float Radius1 = 3, Radius2 = 2;
+            Geometry.SetReferentialGeometry(ref Center1, ref Radius1, ref Center2, ref Radius2);
+            Geometry.ComputeBinaryGeometry();
+            Assert.Equal(4f, Geometry.RadialDistance, 4);
+            Assert.Equal(1f, Geometry.IntersectionDistance, 4);
+            Assert.Equal(new Vector2(1, 0), Geometry.SegmentVector);
+
+            // Coinciding centres still give a unit direction to push apart.
+            Geometry.SetReferentialGeometry(ref Center1, ref Radius1, ref Center1, ref Radius2);
+            Geometry.ComputeBinaryGeometry();
+            Assert.Equal(1f, Geometry.SegmentVector.Length(), 4);
+            Assert.Equal(5f, Geometry.IntersectionDistance, 4);
+        }
+
+        [Fact]
+        public void CircleSegmentMeasuresAlongAndAcrossTheLine()
+        {
+            CircleSegmentIntersectionGeometry Geometry = new CircleSegmentIntersectionGeometry();
+            Vector2 Center = new Vector2(1, -3), P1 = new Vector2(0, 0), P2 = new Vector2(2, 0);
+            float Radius = 4;
+            Geometry.SetReferentialGeometry(ref Center, ref Radius, ref P1, ref P2);
+            Geometry.ComputeBinaryGeometry();
+            Assert.Equal(1f, Geometry.SegmentDistance, 4);
+            Assert.Equal(2f, Geometry.SegmentScalar, 4);
+            Assert.Equal(3f, Geometry.CenterToSegmentDistance, 4);
+            Assert.Equal(1f, Geometry.IntersectionDistance, 4);
+        }
+    }
+}
