@@ -18,8 +18,8 @@
 //    The keyboard is only written on change, so values set through the API below stay
 //    until the keys involved change.
 //  - In-process (tests): after the Game has initialised SDL, call VirtualGamePad.Attach(),
-//    then SetButton / SetAxis. The pad reads the new values after the next Game update
-//    (SDL applies them when MonoGame pumps events).
+//    then SetButton / SetAxis, and Detach to pull the pad out. The pad reads the new values
+//    after the next Game update (SDL applies them when MonoGame pumps events).
 //
 // Linux only (finds the SDL instance MonoGame loaded via dlopen(RTLD_NOLOAD) by soname).
 
@@ -69,6 +69,10 @@ namespace XnaStandIns
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] private delegate int SetVirtualAxisFn(IntPtr joystick, int axis, short value);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] private delegate IntPtr GetKeyboardStateFn(IntPtr numkeys);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] private delegate IntPtr GetErrorFn();
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] private delegate int NumJoysticksFn();
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] private delegate int DeviceInstanceIdFn(int deviceIndex);
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] private delegate int DetachVirtualFn(int deviceIndex);
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)] private delegate void JoystickCloseFn(IntPtr joystick);
 
         private static WasInitFn wasInit;
         private static AttachVirtualFn attachVirtual;
@@ -79,6 +83,10 @@ namespace XnaStandIns
         private static SetVirtualAxisFn setVirtualAxis;
         private static GetKeyboardStateFn getKeyboardState;
         private static GetErrorFn getError;
+        private static NumJoysticksFn numJoysticks;
+        private static DeviceInstanceIdFn deviceInstanceId;
+        private static DetachVirtualFn detachVirtual;
+        private static JoystickCloseFn joystickClose;
 
         [DllImport("libc.so.6", EntryPoint = "dlopen")]
         private static extern IntPtr DlOpen(string file, int mode);
@@ -107,6 +115,26 @@ namespace XnaStandIns
                 joystick = opened;
                 instanceId = joystickInstanceId(opened);
                 return true;
+            }
+        }
+
+        /// <summary>Unplugs the virtual controller, as a pad that is pulled out; Attach plugs in a new one.</summary>
+        public static void Detach()
+        {
+            lock (Gate)
+            {
+                if (joystick == IntPtr.Zero)
+                    return;
+                for (int index = 0; index < numJoysticks(); index++)
+                {
+                    if (deviceInstanceId(index) == instanceId)
+                    {
+                        joystickClose(joystick);
+                        detachVirtual(index);
+                        break;
+                    }
+                }
+                joystick = IntPtr.Zero;
             }
         }
 
@@ -149,6 +177,10 @@ namespace XnaStandIns
             setVirtualButton = Bind<SetVirtualButtonFn>(lib, "SDL_JoystickSetVirtualButton");
             getKeyboardState = Bind<GetKeyboardStateFn>(lib, "SDL_GetKeyboardState");
             getError = Bind<GetErrorFn>(lib, "SDL_GetError");
+            numJoysticks = Bind<NumJoysticksFn>(lib, "SDL_NumJoysticks");
+            deviceInstanceId = Bind<DeviceInstanceIdFn>(lib, "SDL_JoystickGetDeviceInstanceID");
+            detachVirtual = Bind<DetachVirtualFn>(lib, "SDL_JoystickDetachVirtual");
+            joystickClose = Bind<JoystickCloseFn>(lib, "SDL_JoystickClose");
             setVirtualAxis = Bind<SetVirtualAxisFn>(lib, "SDL_JoystickSetVirtualAxis");
             return true;
         }
