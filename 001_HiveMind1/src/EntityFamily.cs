@@ -41,12 +41,16 @@ namespace HiveMind1 {
         /// </summary>
         public void Reset() {
             for (int i = 0; i < ActiveEntitiesCount; i++) {
-                ActiveEntitiesList[i].DestroyEntity();
+                // An entity destroyed but not yet removed is also in the destroyed list, which
+                // tears it down once below.
+                if (ActiveEntitiesList[i].LifeCycleState != EntityLifeCycleStates.DESTROYED)
+                    ActiveEntitiesList[i].DestroyEntity();
                 ActiveEntitiesList[i] = null;
             }
             ActiveEntitiesCount = 0;
             for (int i = 0; i < CreatedEntitiesCount; i++) {
-                CreatedEntitiesList[i].DestroyEntity();
+                if (CreatedEntitiesList[i].LifeCycleState != EntityLifeCycleStates.DESTROYED)
+                    CreatedEntitiesList[i].DestroyEntity();
                 CreatedEntitiesList[i] = null;
             }
             CreatedEntitiesCount = 0;

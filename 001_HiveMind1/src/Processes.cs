@@ -46,14 +46,18 @@ namespace HiveMind1
 
             for ( I = 0; I < ActiveProcessesCount; I++ )
             {
-                ActiveProcessesList[I].DestroyProcess();
+                // A process destroyed but not yet removed is also in the destroyed list, which
+                // tears it down once below.
+                if ( ActiveProcessesList[I].LifeCycleState != ProcessLifeCycleStates.DESTROYED )
+                    ActiveProcessesList[I].DestroyProcess();
                 ActiveProcessesList[I] = null;
             }
             ActiveProcessesCount = 0;
 
             for ( I = 0; I < CreatedProcessesCount; I++ )
             {
-                CreatedProcessesList[I].DestroyProcess();
+                if ( CreatedProcessesList[I].LifeCycleState != ProcessLifeCycleStates.DESTROYED )
+                    CreatedProcessesList[I].DestroyProcess();
                 CreatedProcessesList[I] = null;
             }
             CreatedProcessesCount = 0;
