@@ -550,14 +550,13 @@ namespace HiveMind1
             DotProduct1 = Vector2.Dot(Speed1, CurrentGeometry.PerpendicularVector);
             Speed1.X = DotProduct1 * CurrentGeometry.PerpendicularVector.X;
             Speed1.Y = DotProduct1 * CurrentGeometry.PerpendicularVector.Y;
-            // The common link speed is added along PerpendicularVector instead of SegmentVector.
-            Speed1.X += SpeedScalar * CurrentGeometry.PerpendicularVector.X;
-            Speed1.Y += SpeedScalar * CurrentGeometry.PerpendicularVector.Y;
+            Speed1.X += SpeedScalar * CurrentGeometry.SegmentVector.X;
+            Speed1.Y += SpeedScalar * CurrentGeometry.SegmentVector.Y;
             DotProduct1 = Vector2.Dot(Speed2, CurrentGeometry.PerpendicularVector);
             Speed2.X = DotProduct1 * CurrentGeometry.PerpendicularVector.X;
             Speed2.Y = DotProduct1 * CurrentGeometry.PerpendicularVector.Y;
-            Speed2.X += SpeedScalar * CurrentGeometry.PerpendicularVector.X;
-            Speed2.Y += SpeedScalar * CurrentGeometry.PerpendicularVector.Y;
+            Speed2.X += SpeedScalar * CurrentGeometry.SegmentVector.X;
+            Speed2.Y += SpeedScalar * CurrentGeometry.SegmentVector.Y;
             // Each circle's acceleration along the link is swapped with the other's and the
             // tangential parts are kept. Both projections are taken before either acceleration is
             // overwritten.
