@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -39,9 +40,9 @@ namespace Infection
                 {
                     continue;
                 }
-                // Both speed components are compared as signed values, so a projectile moving fast
-                // toward negative X or Y also counts as slow.
-                if (Projectile1.DieOnSlowMovement && (Projectile1.Speed.X<0.9f)&&(Projectile1.Speed.Y<0.9f))
+                // A projectile is slow when both speed components are under 0.9 in size, whichever
+                // way it moves.
+                if (Projectile1.DieOnSlowMovement && (Math.Abs(Projectile1.Speed.X)<0.9f)&&(Math.Abs(Projectile1.Speed.Y)<0.9f))
                 {
                     ((CellularUniverse)CurrentUniverse).ProjectileGenerator1.KillProjectile(Projectile1);
                 }
