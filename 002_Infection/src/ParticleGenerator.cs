@@ -230,8 +230,8 @@ namespace Infection {
 
 
             // UPDATED TO DRAWING POSITIONS
-            Position.X = CellularUniverse1.Drawings.CoordinateCenter.X - CellularUniverse1.Drawings.DownDistance + (CellularUniverse1.Drawings.DownDistance + CellularUniverse1.Drawings.UpDistance) * (float)CellularUniverse1.Randomness.NextDouble();
-            Position.Y = CellularUniverse1.Drawings.CoordinateCenter.Y - CellularUniverse1.Drawings.LeftDistance + (CellularUniverse1.Drawings.LeftDistance + CellularUniverse1.Drawings.RightDistance) * (float)CellularUniverse1.Randomness.NextDouble();
+            Position.X = CellularUniverse1.Drawings.CoordinateCenter.X - CellularUniverse1.Drawings.LeftDistance + (CellularUniverse1.Drawings.LeftDistance + CellularUniverse1.Drawings.RightDistance) * (float)CellularUniverse1.Randomness.NextDouble();
+            Position.Y = CellularUniverse1.Drawings.CoordinateCenter.Y - CellularUniverse1.Drawings.DownDistance + (CellularUniverse1.Drawings.DownDistance + CellularUniverse1.Drawings.UpDistance) * (float)CellularUniverse1.Randomness.NextDouble();
 
             
             // Direction from integers -200..199, then normalized and scaled to 1..3.
@@ -278,8 +278,8 @@ namespace Infection {
 
 
             // UPDATED TO DRAWING POSITIONS
-            Position.X = CellularUniverse1.Drawings.CoordinateCenter.X - CellularUniverse1.Drawings.DownDistance + (CellularUniverse1.Drawings.DownDistance + CellularUniverse1.Drawings.UpDistance) * (float)CellularUniverse1.Randomness.NextDouble();
-            Position.Y = CellularUniverse1.Drawings.CoordinateCenter.Y - CellularUniverse1.Drawings.LeftDistance + (CellularUniverse1.Drawings.LeftDistance + CellularUniverse1.Drawings.RightDistance) * (float)CellularUniverse1.Randomness.NextDouble();
+            Position.X = CellularUniverse1.Drawings.CoordinateCenter.X - CellularUniverse1.Drawings.LeftDistance + (CellularUniverse1.Drawings.LeftDistance + CellularUniverse1.Drawings.RightDistance) * (float)CellularUniverse1.Randomness.NextDouble();
+            Position.Y = CellularUniverse1.Drawings.CoordinateCenter.Y - CellularUniverse1.Drawings.DownDistance + (CellularUniverse1.Drawings.DownDistance + CellularUniverse1.Drawings.UpDistance) * (float)CellularUniverse1.Randomness.NextDouble();
             
 
             
