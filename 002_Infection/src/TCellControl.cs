@@ -458,10 +458,9 @@ namespace Infection
 
                         GrabbingCellAngle = Transformations.GetRealAngle(GrabbingCellVector.X, GrabbingCellVector.Y);
 
-                        // A cell is grabbed only if it lies within 0.5 rad of the aim. Angles are
-                        // compared without wrapping, so a cell just across the 0/2π seam is not
-                        // matched.
-                        if (Math.Abs(TCell.RotationAngle - GrabbingCellAngle) < 0.5f)
+                        // A cell is grabbed only if it lies within 0.5 rad of the aim, measured
+                        // the short way round, so a cell just across the 0/2π seam is matched.
+                        if (Math.Min(Math.Abs(TCell.RotationAngle - GrabbingCellAngle), 6.28318f - Math.Abs(TCell.RotationAngle - GrabbingCellAngle)) < 0.5f)
                         {
                             CellularUniverse1.SoundGenerator1.GenerateGrabbingSound();
 
