@@ -211,9 +211,9 @@ namespace Infection
             }
             else
             {
-                // This fires only when the count is exactly 60. If the count skips past 60 in a
-                // single step, the creepy music does not start.
-                if ((!CellularUniverse1.SoundGenerator1.CreepyMusicPlaying) && (CellularUniverse1.LevelGenerator1.TotalHealthyCells == 60))
+                // This fires once the count is down to 60, even when it skips past 60 in a single
+                // step.
+                if ((!CellularUniverse1.SoundGenerator1.CreepyMusicPlaying) && (CellularUniverse1.LevelGenerator1.TotalHealthyCells <= 60))
                 {
                     CellularUniverse1.SoundGenerator1.PlayCreepyMusic();
                 }
