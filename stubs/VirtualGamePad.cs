@@ -15,6 +15,7 @@
 //        W A S D              = left stick (full deflection)
 //        arrow keys           = right stick and D-pad
 //        Left Shift           = left trigger, Space = right trigger
+//        F12                  = pull the pad out / plug it back in
 //    The keyboard is only written on change, so values set through the API below stay
 //    until the keys involved change.
 //  - In-process (tests): after the Game has initialised SDL, call VirtualGamePad.Attach(),
@@ -197,12 +198,25 @@ namespace XnaStandIns
             var buttons = new bool?[ButtonCount];
             var axes = new short?[AxisCount];
             IntPtr attached = IntPtr.Zero;
+            bool unplugged = false, pullKeyDown = false;
             while (true)
             {
                 try
                 {
                     Thread.Sleep(10);
-                    if (!Attach())
+                    // F12 (scancode 69) pulls the pad out, and plugs it back in when pressed again.
+                    if (BindSdl() && wasInit(SDL_INIT_GAMECONTROLLER) != 0)
+                    {
+                        bool pullKey = Marshal.ReadByte(getKeyboardState(IntPtr.Zero), 69) != 0;
+                        if (pullKey && !pullKeyDown)
+                        {
+                            unplugged = !unplugged;
+                            if (unplugged)
+                                Detach();
+                        }
+                        pullKeyDown = pullKey;
+                    }
+                    if (unplugged || !Attach())
                         continue;
                     if (attached != joystick)
                     {

@@ -180,6 +180,20 @@ namespace Infection
             GamePad.SetVibration(GamePadIndex, Intensity, Intensity);
         }
 
+        /// <summary>
+        /// Stops the level and opens the pause menu on its first entry.
+        /// </summary>
+        private void PauseGame()
+        {
+            ((CellularUniverse)CurrentUniverse).LevelGenerator1.PauseLevel();
+            GameControl1.MenuActive = true;
+            GameControl1.GameActive = false;
+            GameControl1.GamePaused = true;
+            GameControl1.ArrowSelection = 0;
+            GameControl1.ArrowVisible = true;
+            GameControl1.CurrentGameState = GameStates.PAUSE;
+        }
+
         public override void Reset()
         {
             base.Reset();
@@ -230,6 +244,11 @@ namespace Infection
                     HasGamePadIndex = false;//Pauses the game play control.
                     GamePadSignedIn = false;
                     HasStorageDevice = false;
+                    // A level in play waits in the pause menu until a pad takes over again.
+                    if (GameControl1.GameActive)
+                    {
+                        PauseGame();
+                    }
                 }
                 return;
             }
@@ -261,13 +280,7 @@ namespace Infection
                     {
                         CellularUniverse SomeCellularUniverse = (CellularUniverse)CurrentUniverse;
                         SomeCellularUniverse.SoundGenerator1.GenerateMenuSelectSound();
-                        SomeCellularUniverse.LevelGenerator1.PauseLevel();
-                        GameControl1.MenuActive = true;
-                        GameControl1.GameActive = false;
-                        GameControl1.GamePaused = true;
-                        GameControl1.ArrowSelection = 0;
-                        GameControl1.ArrowVisible = true;
-                        GameControl1.CurrentGameState = GameStates.PAUSE;
+                        PauseGame();
                     }
                     GameControl1.OkButtonDown = true;                    
                 }

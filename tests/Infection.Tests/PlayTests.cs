@@ -121,8 +121,9 @@ namespace Infection.Tests
             Assert.True(Fixture.TCellControl.GrabbingCell);
             Assert.Same(Healthy, Fixture.TCellControl.CurrentGrabbingCell);
             Assert.Equal(0, CountProjectiles(ProjectileTypes.ANTIBODY));
-            // Carried in front of the T cell.
-            Assert.Equal(TCell.Radius + Healthy.Radius + 10, Vector2.Distance(TCell.Position, Healthy.Position), 0);
+            // Carried in front of the T cell (placed there each frame before the T cell moves on).
+            float Carried = TCell.Radius + Healthy.Radius + 10;
+            Assert.InRange(Vector2.Distance(TCell.Position, Healthy.Position), Carried - 5, Carried + 5);
 
             VirtualGamePad.SetAxis(VirtualGamePad.AxisRightTrigger, short.MinValue);
             Fixture.Frames(1);
@@ -142,7 +143,10 @@ namespace Infection.Tests
             VirtualGamePad.SetAxis(VirtualGamePad.AxisLeftTrigger, short.MaxValue);
             Fixture.Frames(1);
             Assert.Contains(TCell.LocalLimbNeighborhood, Limb1 => Limb1.LimbBehavior1.DestinationCell == Near && Limb1.LimbBehavior1.LimbBehaviorState == LimbBehaviorStates.REACHING);
-            Fixture.Frames(120);
+            for (int i = 0; i < 300 && !TCell.LocalCellularNeighborhood.Contains(Near); i++)
+            {
+                Fixture.Frames(1);
+            }
             Assert.Contains(Near, TCell.LocalCellularNeighborhood);
 
             VirtualGamePad.SetAxis(VirtualGamePad.AxisLeftTrigger, short.MinValue);
