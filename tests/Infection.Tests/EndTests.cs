@@ -16,23 +16,12 @@ namespace Infection.Tests
             Fixture.ReachMainMenu();
         }
 
-        private void Press(params Buttons[] Held)
-        {
-            Fixture.Control.ManageInput(GameFixture.Pad(Held));
-            Fixture.Control.ManageInput(GameFixture.Pad());
-        }
-
-        private EntityFamily Family(Cellular_Universe_Entities Name)
-        {
-            return Fixture.Universe.CurrentEntitySpace.EntityFamilies[(int)Name];
-        }
-
         /// <summary>
         /// Bursts every infected cell and bomb and takes every virus out, as antibodies do.
         /// </summary>
         private void CleanLevel()
         {
-            EntityFamily Cells = Family(Cellular_Universe_Entities.CELLS);
+            EntityFamily Cells = Fixture.Family(Cellular_Universe_Entities.CELLS);
             for (int i = 0; i < Cells.ActiveEntitiesCount; i++)
             {
                 if (((Cell)Cells.ActiveEntitiesList[i]).Infected)
@@ -40,7 +29,7 @@ namespace Infection.Tests
                     Fixture.Universe.CellGenerator1.KillCell((Cell)Cells.ActiveEntitiesList[i]);
                 }
             }
-            EntityFamily Projectiles = Family(Cellular_Universe_Entities.PROJECTILES);
+            EntityFamily Projectiles = Fixture.Family(Cellular_Universe_Entities.PROJECTILES);
             for (int i = 0; i < Projectiles.ActiveEntitiesCount; i++)
             {
                 Fixture.Universe.ProjectileGenerator1.KillProjectile((Projectile)Projectiles.ActiveEntitiesList[i]);
@@ -54,7 +43,7 @@ namespace Infection.Tests
             Fixture.StartLevel(Levels.LEVEL1);
             Fixture.Frames(1);
             float[] Before = (float[])Fixture.Levels.LevelsData.Clone();
-            EntityFamily Cells = Family(Cellular_Universe_Entities.CELLS);
+            EntityFamily Cells = Fixture.Family(Cellular_Universe_Entities.CELLS);
             for (int i = 0; i < Cells.ActiveEntitiesCount && Fixture.Levels.TotalHealthyCells > 20; i++)
             {
                 Cell Cell1 = (Cell)Cells.ActiveEntitiesList[i];
@@ -70,7 +59,7 @@ namespace Infection.Tests
             Assert.True(Fixture.Control.Death);
             Assert.False(Fixture.Control.GameActive);
             Assert.Same(Fixture.Universe.LevelFinishedDeathTexture, Fixture.Control.DrawingMenuScreenTexture);
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.LEVEL_SELECTION, Fixture.Control.CurrentGameState);
             Assert.Equal(Before, Fixture.Levels.LevelsData);
         }
@@ -97,11 +86,11 @@ namespace Infection.Tests
             Assert.Equal(Points + 1, Fixture.TCellControl.GeneticEngineeringData[0]);
             Assert.True(File.Exists(Path.Combine(Fixture.SaveFolder, "InfectionStorage", "LevelsData.sav")));
 
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.GENETIC_MATERIAL, Fixture.Control.CurrentGameState);
             Fixture.Frames(1);
             Assert.Same(Fixture.Universe.DNAChainTexture, Fixture.Control.DrawingMenuScreenTexture);
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.GENETIC_ENGINEERING, Fixture.Control.CurrentGameState);
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using HiveMind1;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using XnaStandIns;
@@ -77,6 +78,29 @@ namespace Infection.Tests
         }
 
         /// <summary>
+        /// Presses and lets go of a button of the virtual pad.
+        /// </summary>
+        public void PadPress(int SdlButton)
+        {
+            PadButton(SdlButton, true);
+            PadButton(SdlButton, false);
+        }
+
+        /// <summary>
+        /// Presses and lets go of buttons, handed straight to the menus.
+        /// </summary>
+        public void Press(params Buttons[] Held)
+        {
+            Control.ManageInput(Pad(Held));
+            Control.ManageInput(Pad());
+        }
+
+        internal EntityFamily Family(Cellular_Universe_Entities Name)
+        {
+            return Universe.CurrentEntitySpace.EntityFamilies[(int)Name];
+        }
+
+        /// <summary>
         /// Takes the game through the start-up chain to the main menu with the virtual pad.
         /// </summary>
         public void ReachMainMenu()
@@ -90,8 +114,7 @@ namespace Infection.Tests
                 return;
             }
             Control.CurrentGameState = GameStates.MAIN_MENU;
-            PadButton(VirtualGamePad.ButtonA, true);
-            PadButton(VirtualGamePad.ButtonA, false);
+            PadPress(VirtualGamePad.ButtonA);
             Frames(3);
             Assert.True(Input.HasStorageDevice);
         }
@@ -108,8 +131,7 @@ namespace Infection.Tests
             Control.ArrowSelection = (int)Level;
             Control.OkButtonDown = false;
             Control.CancelButtonDown = false;
-            Control.ManageInput(Pad(Buttons.A));
-            Control.ManageInput(Pad());
+            Press(Buttons.A);
         }
 
         /// <summary>

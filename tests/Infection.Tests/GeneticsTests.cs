@@ -15,16 +15,10 @@ namespace Infection.Tests
             Fixture.ReachMainMenu();
         }
 
-        private void Press(params Buttons[] Held)
-        {
-            Fixture.Control.ManageInput(GameFixture.Pad(Held));
-            Fixture.Control.ManageInput(GameFixture.Pad());
-        }
-
         private void Choose(int Row, Buttons Button)
         {
             Fixture.Control.ArrowSelection = Row;
-            Press(Button);
+            Fixture.Press(Button);
         }
 
         [Fact]

@@ -16,12 +16,6 @@ namespace Infection.Tests
             Fixture.ReachMainMenu();
         }
 
-        private void Press(int SdlButton)
-        {
-            Fixture.PadButton(SdlButton, true);
-            Fixture.PadButton(SdlButton, false);
-        }
-
         [Fact]
         public void LevelListOpensReadyRowsAndGatesTheNinthInTrial()
         {
@@ -29,31 +23,31 @@ namespace Infection.Tests
             float[] LevelsData = { 0, 55.5f, -1, -1, -1, -1, -1, -1, 0, -1, -1, -1, -1, -1, -1 };
             Fixture.Levels.LevelsData = LevelsData;
             Control.ArrowSelection = 1;
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.LEVEL_SELECTION, Control.CurrentGameState);
 
             // A classified row does nothing.
-            Press(VirtualGamePad.DPadDown);
-            Press(VirtualGamePad.DPadDown);
+            Fixture.PadPress(VirtualGamePad.DPadDown);
+            Fixture.PadPress(VirtualGamePad.DPadDown);
             Assert.Equal(2, Control.ArrowSelection);
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.LEVEL_SELECTION, Control.CurrentGameState);
             Assert.True(Control.MenuActive);
 
             // In trial the ninth row shows the trial-over screen; A there goes back to the list.
             Assert.True(Guide.IsTrialMode);
             Control.ArrowSelection = 8;
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.END_OF_TRIAL, Control.CurrentGameState);
             Fixture.Frames(1);
             Assert.Same(Fixture.Universe.TrialOverTexture, Control.DrawingMenuScreenTexture);
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.LEVEL_SELECTION, Control.CurrentGameState);
             Assert.True(Guide.IsTrialMode);
 
             // An open row starts its level.
             Control.ArrowSelection = 1;
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.True(Control.GameActive);
             Assert.False(Control.MenuActive);
             Assert.Equal(Levels.LEVEL2, Fixture.Levels.CurrentLevel);
@@ -72,38 +66,38 @@ namespace Infection.Tests
             Fixture.Frames(2);
 
             // A in play pauses.
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.PAUSE, Control.CurrentGameState);
             Assert.True(Control.MenuActive);
             Assert.False(Fixture.Universe.CurrentProcessSpace.IsActive);
 
             // Resume.
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.True(Control.GameActive);
             Assert.True(Fixture.Universe.CurrentProcessSpace.IsActive);
 
             // B resumes too.
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.PAUSE, Control.CurrentGameState);
-            Press(VirtualGamePad.ButtonB);
+            Fixture.PadPress(VirtualGamePad.ButtonB);
             Assert.True(Control.GameActive);
             Assert.False(Control.GamePaused);
 
             // Instructions come back to the pause menu.
-            Press(VirtualGamePad.ButtonA);
-            Press(VirtualGamePad.DPadDown);
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.DPadDown);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.INSTRUCTIONS, Control.CurrentGameState);
             for (int Page = 0; Page < 9; Page++)
             {
-                Press(VirtualGamePad.ButtonA);
+                Fixture.PadPress(VirtualGamePad.ButtonA);
             }
             Assert.Equal(GameStates.PAUSE, Control.CurrentGameState);
 
             // Exit level: no score, back to the level list with the level gone.
             float[] Before = (float[])Fixture.Levels.LevelsData.Clone();
             Control.ArrowSelection = 2;
-            Press(VirtualGamePad.ButtonA);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.Equal(GameStates.LEVEL_SELECTION, Control.CurrentGameState);
             Assert.False(Control.GameActive);
             Assert.Equal(0, Fixture.Universe.CurrentEntitySpace.EntityFamilies[(int)Cellular_Universe_Entities.CELLS].ActiveEntitiesCount);

@@ -16,12 +16,6 @@ namespace Infection.Tests
             Fixture.ReachMainMenu();
         }
 
-        private void Press(params Buttons[] Held)
-        {
-            Fixture.Control.ManageInput(GameFixture.Pad(Held));
-            Fixture.Control.ManageInput(GameFixture.Pad());
-        }
-
         private void Stick(float LeftY)
         {
             Fixture.Control.ManageInput(new GamePadState(new Vector2(0, LeftY), Vector2.Zero, 0f, 0f, new Buttons[0]));
@@ -38,50 +32,50 @@ namespace Infection.Tests
                 Stick(-1f);
                 Assert.Equal(i % 5, Control.ArrowSelection);
             }
-            Press(Buttons.DPadUp);
+            Fixture.Press(Buttons.DPadUp);
             Assert.Equal(4, Control.ArrowSelection);
 
             // New Game: nine pages, then back to the main menu.
             Control.ArrowSelection = 0;
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.INSTRUCTIONS, Control.CurrentGameState);
             for (int Page = 1; Page < 9; Page++)
             {
-                Press(Buttons.A);
+                Fixture.Press(Buttons.A);
                 Assert.Equal(Page, Control.CurrentInstruction);
             }
             Control.GetDrawingProperties();
             Assert.Same(Fixture.Universe.Instructions9Texture, Control.DrawingMenuScreenTexture);
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.MAIN_MENU, Control.CurrentGameState);
-            Press(Buttons.A);
-            Press(Buttons.B);
+            Fixture.Press(Buttons.A);
+            Fixture.Press(Buttons.B);
             Assert.Equal(GameStates.MAIN_MENU, Control.CurrentGameState);
 
             // Credits, then advertising, then the main menu.
             Control.ArrowSelection = 3;
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.CREDITS, Control.CurrentGameState);
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.ADVERTISING, Control.CurrentGameState);
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.MAIN_MENU, Control.CurrentGameState);
 
             // Genetics.
             Control.ArrowSelection = 2;
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.GENETIC_ENGINEERING, Control.CurrentGameState);
 
             // B on the main menu goes back to the first logo.
             Control.CurrentGameState = GameStates.MAIN_MENU;
-            Press(Buttons.B);
+            Fixture.Press(Buttons.B);
             Assert.Equal(GameStates.LOGO1, Control.CurrentGameState);
 
             // Exit ends the program: Game1.Update asks the game to exit. The update is called
             // alone, since a whole frame would also unload the game the other tests share.
             Control.CurrentGameState = GameStates.MAIN_MENU;
             Control.ArrowSelection = 4;
-            Press(Buttons.A);
+            Fixture.Press(Buttons.A);
             Assert.True(Fixture.Universe.GameOver);
             FieldInfo ShouldExit = typeof(Game).GetField("_shouldExit", BindingFlags.NonPublic | BindingFlags.Instance);
             typeof(Game1).GetMethod("Update", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Fixture.Game, new object[] { new GameTime() });

@@ -18,15 +18,10 @@ namespace Infection.Tests
             Fixture.ReachMainMenu();
         }
 
-        private EntityFamily Family(Cellular_Universe_Entities Name)
-        {
-            return Fixture.Universe.CurrentEntitySpace.EntityFamilies[(int)Name];
-        }
-
         private int CountProjectiles(ProjectileTypes Type)
         {
             int Count = 0;
-            EntityFamily Projectiles = Family(Cellular_Universe_Entities.PROJECTILES);
+            EntityFamily Projectiles = Fixture.Family(Cellular_Universe_Entities.PROJECTILES);
             for (int i = 0; i < Projectiles.ActiveEntitiesCount; i++)
             {
                 if (((Projectile)Projectiles.ActiveEntitiesList[i]).ProjectileType == Type)
@@ -44,7 +39,7 @@ namespace Infection.Tests
         private void ClearCells()
         {
             Fixture.Universe.Collisions.ManageCollisions();
-            EntityFamily Cells = Family(Cellular_Universe_Entities.CELLS);
+            EntityFamily Cells = Fixture.Family(Cellular_Universe_Entities.CELLS);
             for (int i = 0; i < Cells.ActiveEntitiesCount; i++)
             {
                 Cell Cell1 = (Cell)Cells.ActiveEntitiesList[i];
@@ -85,7 +80,7 @@ namespace Infection.Tests
             Fixture.Frames(1);
             Assert.Equal(1, CountProjectiles(ProjectileTypes.ANTIBODY));
             Projectile Antibody = null;
-            EntityFamily Projectiles = Family(Cellular_Universe_Entities.PROJECTILES);
+            EntityFamily Projectiles = Fixture.Family(Cellular_Universe_Entities.PROJECTILES);
             for (int i = 0; i < Projectiles.ActiveEntitiesCount; i++)
             {
                 if (((Projectile)Projectiles.ActiveEntitiesList[i]).ProjectileType == ProjectileTypes.ANTIBODY)
@@ -206,7 +201,7 @@ namespace Infection.Tests
                 Fixture.StartLevel(Level);
                 Fixture.Frames(1);
                 Assert.Equal(Level, Fixture.Levels.CurrentLevel);
-                Assert.True(Family(Cellular_Universe_Entities.CELLS).ActiveEntitiesCount > 1);
+                Assert.True(Fixture.Family(Cellular_Universe_Entities.CELLS).ActiveEntitiesCount > 1);
                 // Play: move, aim, shoot and send limbs.
                 VirtualGamePad.SetAxis(VirtualGamePad.AxisLeftX, short.MaxValue);
                 VirtualGamePad.SetAxis(VirtualGamePad.AxisRightX, short.MinValue);

@@ -15,12 +15,6 @@ namespace Infection.Tests
             Fixture.ReachMainMenu();
         }
 
-        private void Press(params Buttons[] Held)
-        {
-            Fixture.Control.ManageInput(GameFixture.Pad(Held));
-            Fixture.Control.ManageInput(GameFixture.Pad());
-        }
-
         [Fact]
         public void EvaluationGradesAndWhatSavingALevelOpens()
         {
@@ -107,14 +101,14 @@ namespace Infection.Tests
                 Fixture.Control.ArrowSelection = Row;
                 for (int i = 0; i < 5; i++)
                 {
-                    Press(Buttons.A);
+                    Fixture.Press(Buttons.A);
                 }
             }
             Assert.Equal(new[] { 5, 3, 4, 4, 4 }, TCellControl1.GeneticEngineeringData);
             Fixture.Control.ArrowSelection = 0;
             for (int i = 0; i < 4; i++)
             {
-                Press(Buttons.B);
+                Fixture.Press(Buttons.B);
             }
             Assert.Equal(new[] { 8, 0, 4, 4, 4 }, TCellControl1.GeneticEngineeringData);
         }
@@ -129,7 +123,7 @@ namespace Infection.Tests
             {
                 Control.CurrentGameState = Menus[i];
                 Control.ArrowSelection = 0;
-                Press(Buttons.DPadUp);
+                Fixture.Press(Buttons.DPadUp);
                 Assert.Equal(Entries[i] - 1, Control.ArrowSelection);
                 Control.ManageInput(new GamePadState(Vector2.Zero, new Vector2(0, -0.5f), 0f, 0f, new Buttons[0]));
                 Control.ManageInput(GameFixture.Pad());
@@ -137,7 +131,7 @@ namespace Infection.Tests
             }
             // The instruction pages have no arrow to move.
             Control.CurrentGameState = GameStates.INSTRUCTIONS;
-            Press(Buttons.DPadDown);
+            Fixture.Press(Buttons.DPadDown);
             Assert.Equal(0, Control.ArrowSelection);
         }
     }

@@ -66,15 +66,13 @@ namespace Infection.Tests
 
             // A pad that presses A takes over; sign-in and storage run again, and the pause
             // menu resumes play.
-            Fixture.PadButton(VirtualGamePad.ButtonA, true);
-            Fixture.PadButton(VirtualGamePad.ButtonA, false);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Fixture.Frames(3);
             Assert.True(Fixture.Input.HasGamePadIndex);
             Assert.True(Fixture.Input.GamePadSignedIn);
             Assert.True(Fixture.Input.HasStorageDevice);
             Assert.Equal(GameStates.PAUSE, Fixture.Control.CurrentGameState);
-            Fixture.PadButton(VirtualGamePad.ButtonA, true);
-            Fixture.PadButton(VirtualGamePad.ButtonA, false);
+            Fixture.PadPress(VirtualGamePad.ButtonA);
             Assert.True(Fixture.Control.GameActive);
             VirtualGamePad.SetAxis(VirtualGamePad.AxisLeftX, short.MaxValue);
             Fixture.Frames(3);
