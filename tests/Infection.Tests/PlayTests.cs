@@ -219,5 +219,25 @@ namespace Infection.Tests
             }
             Guide.SimulateTrialMode = true;
         }
+
+        [Fact]
+        public void EverySoundOfPlayAndTheMusicPlay()
+        {
+            SoundGenerator Sound = Fixture.Universe.SoundGenerator1;
+            Sound.PlayMusic();
+            Sound.AudioEngine1.Update();
+            Assert.True(Sound.BackGroundMusic.IsPlaying);
+            // Each call picks one of its cues at random; enough calls reach every cue.
+            for (int i = 0; i < 40; i++)
+            {
+                Sound.GenerateBreakingSound();
+                Sound.GenerateGrabbingSound();
+                Sound.GenerateExplodingSound();
+                Sound.GenerateMovingSound();
+                Sound.GenerateMenuMoveSound();
+                Sound.GenerateMenuSelectSound();
+                Sound.AudioEngine1.Update();
+            }
+        }
     }
 }
