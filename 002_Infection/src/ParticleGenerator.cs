@@ -248,9 +248,9 @@ namespace Infection {
 
             // Radius 20..30.
             Radius = 20 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
-            // Not checked for null, unlike the organic particles, so a full family would fail
-            // below.
             ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PARTICLES, Position, Radius, GetParticleTexture(ParticleTypes.STATIC_ENVIRONMENT_PARTICLE));
+            // As for the organic particles, a full family makes no particle.
+            if (ParticleReference == null) return;
             
             // COMPONENT CREATION
             CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, ParticleReference);
@@ -297,6 +297,7 @@ namespace Infection {
             // Radius 35..50.
             Radius = 35 + 15 * (float)CellularUniverse1.Randomness.NextDouble();
             ParticleReference = (Particle)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PARTICLES, Position, Radius, GetParticleTexture(ParticleTypes.ROTATING_ENVIRONMENT_PARTICLE));
+            if (ParticleReference == null) return;
             
             // COMPONENT CREATION
             CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, ParticleReference);
