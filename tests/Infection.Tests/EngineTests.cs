@@ -32,8 +32,13 @@ namespace Infection.Tests
 
         class Tick : Process
         {
-            public int Updates;
+            public int Updates, Teardowns;
             public Tick(int ProcessFamilyName) : base(ProcessFamilyName) { }
+            public override void DestroyProcess()
+            {
+                Teardowns++;
+                base.DestroyProcess();
+            }
         }
 
         class Ticks : ProcessFamily
@@ -158,9 +163,11 @@ namespace Infection.Tests
 
             // A reset tears everything down once, even what was destroyed in the same frame.
             Made[1].Die();
+            Tick1.Die();
             Universe1.CurrentEntitySpace.Reset();
             Universe1.CurrentProcessSpace.Reset();
             Assert.Equal(1, Made[1].Teardowns);
+            Assert.Equal(1, Tick1.Teardowns);
             Assert.Equal(1, Made[2].Teardowns);
             Assert.Equal(0, Family0.ActiveEntitiesCount);
             Assert.Equal(0, Family.ActiveProcessesCount);

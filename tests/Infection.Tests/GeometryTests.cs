@@ -38,5 +38,25 @@ namespace Infection.Tests
             Assert.Equal(3f, Geometry.CenterToSegmentDistance, 4);
             Assert.Equal(1f, Geometry.IntersectionDistance, 4);
         }
+
+        [Fact]
+        public void RigidLinkKeepsTheSharedSpeedAlongTheLink()
+        {
+            CircleCircleIntersectionGeometry Geometry = new CircleCircleIntersectionGeometry();
+            Vector2 Position1 = new Vector2(0, 0), Position2 = new Vector2(100, 0);
+            Vector2 Speed1 = new Vector2(4, 1), Speed2 = new Vector2(0, 1);
+            Vector2 Acceleration1 = Vector2.Zero, Acceleration2 = Vector2.Zero;
+            float Radius = 10;
+            Geometry.SetReferentialGeometry(ref Position1, ref Radius, ref Position2, ref Radius);
+            Geometry.ComputeBinaryGeometry();
+            Transformations.HardDistanceInteraction(Geometry, ref Position1, ref Speed1, ref Acceleration1, ref Position2, ref Speed2, ref Acceleration2, 80);
+            // Snapped to 80 apart; both move on along the link at the mean speed, 2, and keep
+            // their own speed across it.
+            Assert.Equal(80f, Vector2.Distance(Position1, Position2), 3);
+            Assert.Equal(2f, Speed1.X, 3);
+            Assert.Equal(2f, Speed2.X, 3);
+            Assert.Equal(1f, Speed1.Y, 3);
+            Assert.Equal(1f, Speed2.Y, 3);
+        }
     }
 }

@@ -124,6 +124,56 @@ namespace Infection.Tests
             Fixture.Frames(1);
             Assert.False(Fixture.TCellControl.GrabbingCell);
             Assert.True(Healthy.Speed.X > 20f, "released, the cell is thrown along the aim");
+
+            // Aiming just above the 0/2π seam grabs a cell just below it.
+            Fixture.Frames(30);
+            TCell.RotationAngle = 0.1f;
+            Healthy.Speed = Vector2.Zero;
+            Healthy.Position = TCell.Position + new Vector2(TCell.Radius + 40, -15);
+            VirtualGamePad.SetAxis(VirtualGamePad.AxisRightTrigger, short.MaxValue);
+            Fixture.Frames(2);
+            VirtualGamePad.SetAxis(VirtualGamePad.AxisRightTrigger, short.MinValue);
+            Fixture.Frames(1);
+            Assert.Equal(0, CountProjectiles(ProjectileTypes.ANTIBODY));
+            Assert.True(Healthy.Speed.X > 20f);
+        }
+
+        [Fact]
+        public void VirusesAndParticlesLiveWhicheverWayTheyGo()
+        {
+            Fixture.StartLevel(Levels.LEVEL1);
+            ClearCells();
+            // Fast viruses live on in every direction.
+            int Capsules = Fixture.Levels.TotalViralCapsules;
+            foreach (Vector2 Direction in new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(-1, 1), new Vector2(1, 1) })
+            {
+                Fixture.Universe.ProjectileGenerator1.GenerateProjectile(ProjectileTypes.TYPE_A_VIRUS, new Vector2(700, -400), Direction);
+            }
+            Fixture.Universe.Collisions.ManageCollisions();
+            Fixture.Universe.Collisions.ManageCollisions();
+            Assert.Equal(4, CountProjectiles(ProjectileTypes.TYPE_A_VIRUS));
+            Assert.Equal(Capsules + 4, Fixture.Levels.TotalViralCapsules);
+
+            // Background particles start inside the view, and are not made when there is no
+            // room left for them.
+            EntityFamily Particles = Fixture.Family(Cellular_Universe_Entities.PARTICLES);
+            Fixture.Universe.Collisions.ManageCollisions();
+            int Before = Particles.ActiveEntitiesCount;
+            for (int i = 0; i < 20; i++)
+            {
+                Fixture.Universe.ParticleGenerator1.GenerateStaticEnvironmentParticle();
+                Fixture.Universe.ParticleGenerator1.GenerateRotatingEnvironmentParticle();
+            }
+            Fixture.Universe.Collisions.ManageCollisions();
+            Fixture.Universe.Collisions.ManageCollisions();
+            Assert.Equal(Before + 40, Particles.ActiveEntitiesCount);
+            while (Particles.ActiveEntitiesCount < Particles.EntityFamilySize)
+            {
+                Fixture.Universe.ParticleGenerator1.GenerateStaticEnvironmentParticle();
+                Fixture.Universe.Collisions.ManageCollisions();
+            }
+            Fixture.Universe.ParticleGenerator1.GenerateStaticEnvironmentParticle();
+            Fixture.Universe.ParticleGenerator1.GenerateRotatingEnvironmentParticle();
         }
 
         [Fact]
