@@ -69,6 +69,8 @@ namespace Infection.Tests
         {
             Fixture.Levels.LevelsData = new float[] { 0, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
             int Points = Fixture.TCellControl.GeneticEngineeringData[0];
+            string SaveFile = Path.Combine(Fixture.SaveFolder, "InfectionStorage", "LevelsData.sav");
+            File.Delete(SaveFile);
             Fixture.StartLevel(Levels.LEVEL1);
             Fixture.Frames(1);
             CleanLevel();
@@ -84,7 +86,7 @@ namespace Infection.Tests
             Assert.Equal(100f, Fixture.Levels.LevelsData[0]);
             Assert.Equal(0f, Fixture.Levels.LevelsData[1]);
             Assert.Equal(Points + 1, Fixture.TCellControl.GeneticEngineeringData[0]);
-            Assert.True(File.Exists(Path.Combine(Fixture.SaveFolder, "InfectionStorage", "LevelsData.sav")));
+            Assert.Contains("<float>100</float>", File.ReadAllText(SaveFile));
 
             Fixture.Press(Buttons.A);
             Assert.Equal(GameStates.GENETIC_MATERIAL, Fixture.Control.CurrentGameState);

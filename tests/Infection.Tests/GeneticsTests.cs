@@ -41,6 +41,8 @@ namespace Infection.Tests
             Assert.Equal(new[] { 0, 1, 0, 1, 1 }, TCellControl1.GeneticEngineeringData);
             Fixture.Frames(1);
 
+            string SaveFile = Path.Combine(Fixture.SaveFolder, "InfectionStorage", "GeneticEngineeringData.sav");
+            File.Delete(SaveFile);
             Choose(4, Buttons.A);
             Assert.Equal(GameStates.LEVEL_SELECTION, Fixture.Control.CurrentGameState);
             Assert.Equal(5, TCellControl.LimbCount);
@@ -48,7 +50,7 @@ namespace Infection.Tests
             Assert.Equal(4.375f, TCellControl.MaxCellSpeed, 4);
             Assert.Equal(8f, TCellControl.Absorption, 4);
             Assert.Equal(0.425f, TCellControl.Healing, 4);
-            Assert.True(File.Exists(Path.Combine(Fixture.SaveFolder, "InfectionStorage", "GeneticEngineeringData.sav")));
+            Assert.Contains("<int>1</int>", File.ReadAllText(SaveFile));
 
             // The next level's T cell has the new limb count.
             Fixture.StartLevel(Levels.LEVEL1);
