@@ -40,11 +40,8 @@ namespace Microsoft.Xna.Framework.GamerServices
     /// </summary>
     public class SignedInGamer : Gamer
     {
-        public readonly PlayerIndex PlayerIndex;
-
-        internal SignedInGamer(PlayerIndex playerIndex)
+        internal SignedInGamer()
         {
-            PlayerIndex = playerIndex;
         }
     }
 
@@ -69,7 +66,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
             if (!gamers.ContainsKey(index))
             {
-                gamers[index] = new SignedInGamer(index);
+                gamers[index] = new SignedInGamer();
             }
         }
     }
