@@ -441,16 +441,19 @@ namespace HiveMind1
                 Acceleration1.X = DotProduct * CurrentGeometry.SegmentVector.X;
                 Acceleration1.Y = DotProduct * CurrentGeometry.SegmentVector.Y;
             }
-            // The return test only reads end point 2's acceleration, checks for negative normal
-            // only (no Sign), and updates end point 2 alone, not end point 3.
-            DotProduct = Vector2.Dot(Acceleration2, CurrentGeometry.PerpendicularVector);
-            if (DotProduct < 0)
+            // The segment pushes back when its end points, weighted by mass, accelerate toward
+            // the circle's side, and both end points keep only their part along the segment.
+            DotProduct = (Radius2 * Radius2 * Vector2.Dot(Acceleration2, CurrentGeometry.PerpendicularVector) + Radius3 * Radius3 * Vector2.Dot(Acceleration3, CurrentGeometry.PerpendicularVector)) / Mass2;
+            if (DotProduct * Sign > 0)
             {
                 Acceleration1.X += DotProduct * CurrentGeometry.PerpendicularVector.X * (Mass2 / Mass1);
                 Acceleration1.Y += DotProduct * CurrentGeometry.PerpendicularVector.Y * (Mass2 / Mass1);
                 DotProduct = Vector2.Dot(Acceleration2, CurrentGeometry.SegmentVector);
                 Acceleration2.X = DotProduct * CurrentGeometry.SegmentVector.X;
                 Acceleration2.Y = DotProduct * CurrentGeometry.SegmentVector.Y;
+                DotProduct = Vector2.Dot(Acceleration3, CurrentGeometry.SegmentVector);
+                Acceleration3.X = DotProduct * CurrentGeometry.SegmentVector.X;
+                Acceleration3.Y = DotProduct * CurrentGeometry.SegmentVector.Y;
             }
         }
 
@@ -475,14 +478,17 @@ namespace HiveMind1
                 Acceleration1.X = DotProduct * CurrentGeometry.SegmentVector.X;
                 Acceleration1.Y = DotProduct * CurrentGeometry.SegmentVector.Y;
             }
-            DotProduct = Vector2.Dot(Acceleration2, CurrentGeometry.PerpendicularVector);
-            if (DotProduct < 0)
+            DotProduct = (Radius2 * Radius2 * Vector2.Dot(Acceleration2, CurrentGeometry.PerpendicularVector) + Radius3 * Radius3 * Vector2.Dot(Acceleration3, CurrentGeometry.PerpendicularVector)) / Mass2;
+            if (DotProduct * Sign > 0)
             {
                 Acceleration1.X += DotProduct * CurrentGeometry.PerpendicularVector.X * (Mass2 / Mass1);
                 Acceleration1.Y += DotProduct * CurrentGeometry.PerpendicularVector.Y * (Mass2 / Mass1);
                 DotProduct = Vector2.Dot(Acceleration2, CurrentGeometry.SegmentVector);
                 Acceleration2.X = DotProduct * CurrentGeometry.SegmentVector.X;
                 Acceleration2.Y = DotProduct * CurrentGeometry.SegmentVector.Y;
+                DotProduct = Vector2.Dot(Acceleration3, CurrentGeometry.SegmentVector);
+                Acceleration3.X = DotProduct * CurrentGeometry.SegmentVector.X;
+                Acceleration3.Y = DotProduct * CurrentGeometry.SegmentVector.Y;
             }
             DotProduct = Vector2.Dot(Speed1, CurrentGeometry.PerpendicularVector);
             if (DotProduct * Sign < 0)

@@ -39,6 +39,35 @@ namespace Infection.Tests
             Assert.Equal(1f, Geometry.IntersectionDistance, 4);
         }
 
+        /// <summary>
+        /// Circle of radius 4 at (1, Y) against the segment (0,0)-(2,0) with end points of radius
+        /// 2 that both accelerate by EndAcceleration; gives the circle's and the end points'
+        /// accelerations afterwards.
+        /// </summary>
+        private static Vector2[] SegmentPushesCircle(float Y, Vector2 EndAcceleration)
+        {
+            CircleSegmentIntersectionGeometry Geometry = new CircleSegmentIntersectionGeometry();
+            Vector2 Center = new Vector2(1, Y), P1 = new Vector2(0, 0), P2 = new Vector2(2, 0);
+            float Radius = 4;
+            Geometry.SetReferentialGeometry(ref Center, ref Radius, ref P1, ref P2);
+            Geometry.ComputeBinaryGeometry();
+            Vector2 Acceleration1 = Vector2.Zero, Speed1 = Vector2.Zero;
+            Vector2 Acceleration2 = EndAcceleration, Acceleration3 = EndAcceleration;
+            Transformations.SurfaceCollisionCircleSegment(Geometry, ref Acceleration1, ref Speed1, ref Acceleration2, 2, ref Acceleration3, 2);
+            return new[] { Acceleration1, Acceleration2, Acceleration3 };
+        }
+
+        [Fact]
+        public void SegmentPushesACircleOnEitherSideOnlyWhenMovingIntoIt()
+        {
+            // Moving into the circle, on either side: the circle takes the push (end mass 8 over
+            // circle mass 16) and both end points stop across the segment.
+            Assert.Equal(new[] { new Vector2(0, -0.5f), Vector2.Zero, Vector2.Zero }, SegmentPushesCircle(-3, new Vector2(0, -1)));
+            Assert.Equal(new[] { new Vector2(0, 0.5f), Vector2.Zero, Vector2.Zero }, SegmentPushesCircle(3, new Vector2(0, 1)));
+            // Moving away from the circle passes nothing on.
+            Assert.Equal(new[] { Vector2.Zero, new Vector2(0, 1), new Vector2(0, 1) }, SegmentPushesCircle(-3, new Vector2(0, 1)));
+        }
+
         [Fact]
         public void RigidLinkKeepsTheSharedSpeedAlongTheLink()
         {
