@@ -25,8 +25,11 @@ namespace Infection
         public override void DestroyProcess()
         {
             // Clears the cell's back reference before the base teardown, so the cell never points
-            // to a destroyed process.
-            LocalCell.LocalCellularCooperation1 = null;
+            // to a destroyed process; a newer cooperation that took the cell keeps it.
+            if (LocalCell.LocalCellularCooperation1 == this)
+            {
+                LocalCell.LocalCellularCooperation1 = null;
+            }
             LocalCell = null;
 
             base.DestroyProcess();

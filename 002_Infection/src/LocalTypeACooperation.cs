@@ -62,7 +62,9 @@ namespace Infection {
 
         // DESTROY METHOD
         public override void DestroyProcess() {
-            InfectedCell.LocalCellularCooperation1 = null;
+            if (InfectedCell.LocalCellularCooperation1 == this) {
+                InfectedCell.LocalCellularCooperation1 = null;
+            }
             InfectedCell = null;
             ClosestHealthyCell = null;
             ClosestInfectedCell = null;

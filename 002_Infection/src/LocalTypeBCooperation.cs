@@ -55,7 +55,10 @@ namespace Infection
         // Methods
         public override void DestroyProcess()
         {
-            this.InfectedCell.LocalCellularCooperation1 = null;
+            if (this.InfectedCell.LocalCellularCooperation1 == this)
+            {
+                this.InfectedCell.LocalCellularCooperation1 = null;
+            }
             this.InfectedCell = null;
             this.ClosestHealthyCell = null;
             this.ClosestInfectedCell = null;

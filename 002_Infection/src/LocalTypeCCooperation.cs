@@ -48,7 +48,9 @@ namespace Infection {
         public override void DestroyProcess() {
             // Unlink from the cell before dropping the reference, or the cell keeps pointing at a
             // destroyed process.
-            InfectedCell.LocalCellularCooperation1 = null;
+            if (InfectedCell.LocalCellularCooperation1 == this) {
+                InfectedCell.LocalCellularCooperation1 = null;
+            }
             InfectedCell = null;
             ClosestHealthyCell = null;
             LocalNeighborhood.Clear();

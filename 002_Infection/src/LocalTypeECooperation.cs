@@ -78,7 +78,10 @@ namespace Infection
         {
             // The back link is cleared before the cell reference is dropped; the other order would
             // leave no way to reach the cell.
-            InfectedCell.LocalCellularCooperation1 = null;
+            if (InfectedCell.LocalCellularCooperation1 == this)
+            {
+                InfectedCell.LocalCellularCooperation1 = null;
+            }
             InfectedCell = null;
             ClosestHealthyCell = null;
             ClosestInfectedCell = null;

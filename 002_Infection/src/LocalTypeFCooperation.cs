@@ -63,7 +63,10 @@ namespace Infection
         {
             // The back-reference is cleared before InfectedCell is nulled, because after that line
             // the cell can no longer be reached.
-            this.InfectedCell.LocalCellularCooperation1 = null;
+            if (this.InfectedCell.LocalCellularCooperation1 == this)
+            {
+                this.InfectedCell.LocalCellularCooperation1 = null;
+            }
             this.InfectedCell = null;
             this.ClosestHealthyCell = null;
             this.ClosestInfectedCell = null;

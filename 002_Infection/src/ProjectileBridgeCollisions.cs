@@ -82,6 +82,11 @@ namespace Infection
 
                 for (int j = 0; j < EntityFamily2Reference.ActiveEntitiesCount; j++)
                 {
+                    // A projectile spent on an earlier bridge cuts no more.
+                    if (!Projectile1.Alive)
+                    {
+                        break;
+                    }
                     CellCellPlasmaBridge1 = (CellCellPlasmaBridge)EntityFamily2Reference.ActiveEntitiesList[j];
 
                     // A cheap bounding-box test on the x axis comes first, using the bridge's

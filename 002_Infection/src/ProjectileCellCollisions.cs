@@ -30,7 +30,15 @@ namespace Infection {
                     continue;
                 }
                 for (int j = 0; j < EntityFamily2Reference.ActiveEntitiesCount; j++) {
+                    // A projectile spent on an earlier cell hits no more, and a cell killed
+                    // earlier this frame is not hit again.
+                    if (Projectile1.Alive == false) {
+                        break;
+                    }
                     Cell1 = (Cell)EntityFamily2Reference.ActiveEntitiesList[j];
+                    if (Cell1.Alive == false) {
+                        continue;
+                    }
                     // Cheap bounding box rejection on each axis before the exact circle distance
                     // is computed.
                     if (Math.Abs(Cell1.Position.X - Projectile1.Position.X) > Cell1.Radius + Projectile1.Radius || Math.Abs(Cell1.Position.Y - Projectile1.Position.Y) > Cell1.Radius + Projectile1.Radius) {

@@ -219,13 +219,32 @@ namespace Infection.Tests
             Assert.Equal(InfectedCells + 1, Levels1.TotalInfectedCells);
             Assert.Equal(0, CountProjectiles(ProjectileTypes.TYPE_A_VIRUS));
 
-            // An antibody on an infected cell bursts it into fifteen viruses.
+            // A newer cooperation on the cell keeps it when the older one is torn down.
+            LocalCellularCooperation Older = Victim.LocalCellularCooperation1;
+            Process Newer = Fixture.Universe.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.TYPE_A_LOCAL_CELLULAR_COOPERATIONS, Victim);
+            Older.Die();
+            Fixture.Universe.CurrentProcessSpace.UpdateProcessFamilies();
+            Assert.Same(Newer, Victim.LocalCellularCooperation1);
+
+            // A virus that reaches two healthy cells at once infects one of them.
+            Cell Left = PlaceCell(CellTypes.BROWNIAN_HEALTHY_CELL, new Vector2(0, 600));
+            Cell Right = PlaceCell(CellTypes.BROWNIAN_HEALTHY_CELL, new Vector2(0, 600));
+            Right.Position = Left.Position + new Vector2(Left.Radius + Right.Radius + 3, 0);
+            HealthyCells = Levels1.TotalHealthyCells;
+            Fixture.Universe.ProjectileGenerator1.GenerateProjectile(ProjectileTypes.TYPE_A_VIRUS, Left.Position + new Vector2(Left.Radius + 1.5f, 0), Vector2.UnitX);
+            Fixture.Universe.Collisions.ManageCollisions();
+            Assert.True(Left.Infected != Right.Infected);
+            Assert.Equal(HealthyCells - 1, Levels1.TotalHealthyCells);
+
+            // Two antibodies on an infected cell burst it once, into fifteen viruses.
             int Capsules = Levels1.TotalViralCapsules;
+            InfectedCells = Levels1.TotalInfectedCells;
+            Fixture.Universe.ProjectileGenerator1.GenerateProjectile(ProjectileTypes.ANTIBODY, Victim.Position - new Vector2(5, 0), Vector2.UnitX);
             Fixture.Universe.ProjectileGenerator1.GenerateProjectile(ProjectileTypes.ANTIBODY, Victim.Position - new Vector2(5, 0), Vector2.UnitX);
             Fixture.Universe.Collisions.ManageCollisions();
             Assert.False(Victim.Alive);
-            Assert.Equal(InfectedCells, Levels1.TotalInfectedCells);
-            Assert.Equal(0, CountProjectiles(ProjectileTypes.ANTIBODY));
+            Assert.Equal(InfectedCells - 1, Levels1.TotalInfectedCells);
+            Assert.Equal(1, CountProjectiles(ProjectileTypes.ANTIBODY));
             Assert.Equal(15, CountProjectiles(ProjectileTypes.TYPE_A_VIRUS));
             Assert.Equal(Capsules + 15, Levels1.TotalViralCapsules);
 
@@ -237,7 +256,18 @@ namespace Infection.Tests
             Assert.False(Healthy.Infected);
             Assert.Equal(Speed.X + 10 * GlobalVariables.Coefficient, Healthy.Speed.X, 3);
             Assert.Equal(1, Healthy.SensorMap.VirusCounts[ExternalVirusCellularSensor.VirusTypes.TRASH]);
-            Assert.Equal(0, CountProjectiles(ProjectileTypes.ANTIBODY));
+            Assert.Equal(1, CountProjectiles(ProjectileTypes.ANTIBODY));
+
+            // An antibody where two bridges cross cuts one of them.
+            EntityFamily Bridges = Fixture.Family(Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES);
+            Fixture.Universe.LinkGenerator1.GeneratePlasmaBridge(PlaceCell(CellTypes.BROWNIAN_HEALTHY_CELL, new Vector2(-1200, -300)), PlaceCell(CellTypes.BROWNIAN_HEALTHY_CELL, new Vector2(-800, -300)), CellCellPlasmaBridgeTypes.HEALTHY_BIDIRECTIONAL_ELASTIC_ATTRACTION);
+            Fixture.Universe.LinkGenerator1.GeneratePlasmaBridge(PlaceCell(CellTypes.BROWNIAN_HEALTHY_CELL, new Vector2(-1000, -500)), PlaceCell(CellTypes.BROWNIAN_HEALTHY_CELL, new Vector2(-1000, -100)), CellCellPlasmaBridgeTypes.HEALTHY_BIDIRECTIONAL_ELASTIC_ATTRACTION);
+            Fixture.Universe.Collisions.ManageCollisions();
+            int BridgeCount = Bridges.ActiveEntitiesCount;
+            Fixture.Universe.ProjectileGenerator1.GenerateProjectile(ProjectileTypes.ANTIBODY, new Vector2(-1000, -300), Vector2.UnitX);
+            Fixture.Universe.Collisions.ManageCollisions();
+            Fixture.Universe.Collisions.ManageCollisions();
+            Assert.Equal(BridgeCount - 1, Bridges.ActiveEntitiesCount);
             Fixture.Frames(5);
         }
 
