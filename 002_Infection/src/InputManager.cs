@@ -137,6 +137,12 @@ namespace Infection
                 if (Result.IsCompleted)
                 {
                     Device = StorageDevice.EndShowSelector(Result);
+                    // A selector closed without a choice gives no device; it is shown again.
+                    if (Device == null)
+                    {
+                        CheckingForStorageDevice = false;
+                        return;
+                    }
                     HasStorageDevice = true;
                     CheckingForStorageDevice = false;
 
