@@ -660,7 +660,7 @@ namespace Infection
                         GenerateOpenStructure(Positions);
                         Positions.Clear();
 
-                        Positions.Add(new Vector2(-345f, 308f));
+                        Positions.Add(new Vector2(-345f, 300f));
                         Positions.Add(new Vector2(-690f, 114f));
                         GenerateOpenStructure(Positions);
                         Positions.Clear();

@@ -132,15 +132,20 @@ namespace Infection
                     OtherCell.CellType != CellTypes.HARD_STRUCTURAL_CELL)
                 {
                     Inserted = false;
-                    // Inserting in the middle can push the list past Quantity; for example with
-                    // Quantity 2 and entries [5, 8], inserting 3 gives [3, 5, 8], and no entry is
-                    // trimmed.
+                    // Inserting in the middle trims the list back to Quantity; for example with
+                    // Quantity 2 and entries [5, 8], inserting 3 gives [3, 5].
                     for (int j = 0; j < ClosestCellsList.Count && j < Quantity; j++)
                     {
                         if (CellCellDistance < ClosestCellsDistances.ElementAt<float>(j))
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            // The farthest entry drops out when the list is full.
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }
@@ -188,6 +193,11 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }
@@ -237,6 +247,11 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }
@@ -283,6 +298,11 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }
@@ -328,6 +348,11 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }
@@ -373,6 +398,11 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }
@@ -419,6 +449,11 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }
@@ -465,6 +500,11 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
+                            if (ClosestCellsList.Count > Quantity)
+                            {
+                                ClosestCellsList.RemoveAt(Quantity);
+                                ClosestCellsDistances.RemoveAt(Quantity);
+                            }
                             Inserted = true;
                             break;
                         }

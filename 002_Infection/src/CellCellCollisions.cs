@@ -53,8 +53,8 @@ namespace Infection
                     Cell2 = (Cell)EntityFamily2Reference.ActiveEntitiesList[j];
                     
                     // A cheap axis-aligned bounding test skips the exact circle geometry for pairs
-                    // far apart on either axis.
-                    if ((Math.Abs(Cell1.Position.X - Cell2.Position.X) > Cell1.Radius+ Cell2.Radius) || (Math.Abs(Cell1.Position.Y - Cell2.Position.Y) > Cell1.Radius + Cell2.Radius))
+                    // far apart on either axis; the Surface band below is kept in.
+                    if ((Math.Abs(Cell1.Position.X - Cell2.Position.X) > Cell1.Radius+ Cell2.Radius + Surface) || (Math.Abs(Cell1.Position.Y - Cell2.Position.Y) > Cell1.Radius + Cell2.Radius + Surface))
                     {
                         continue;
                     }

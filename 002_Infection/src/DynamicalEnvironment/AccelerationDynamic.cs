@@ -16,7 +16,7 @@ namespace DynamicalEnvironment {
         /// <summary>
         /// Clears the circle's back-reference before dropping its own.
         /// </summary>
-        public void DestroyProcess() {
+        public override void DestroyProcess() {
             DynamicalCircle1.AccelerationDynamic1 = null;
             DynamicalCircle1 = null;
             base.DestroyProcess();
