@@ -54,6 +54,10 @@ namespace Infection.Tests
             Vector2 Acceleration1 = Vector2.Zero, Speed1 = Vector2.Zero;
             Vector2 Acceleration2 = EndAcceleration, Acceleration3 = EndAcceleration;
             Transformations.SurfaceCollisionCircleSegment(Geometry, ref Acceleration1, ref Speed1, ref Acceleration2, 2, ref Acceleration3, 2);
+            // The acceleration-only overload gives the same accelerations.
+            Vector2 Alone1 = Vector2.Zero, Alone2 = EndAcceleration, Alone3 = EndAcceleration;
+            Transformations.SurfaceCollisionCircleSegment(Geometry, ref Alone1, ref Alone2, 2, ref Alone3, 2);
+            Assert.Equal(new[] { Acceleration1, Acceleration2, Acceleration3 }, new[] { Alone1, Alone2, Alone3 });
             return new[] { Acceleration1, Acceleration2, Acceleration3 };
         }
 
