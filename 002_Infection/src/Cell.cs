@@ -98,6 +98,18 @@ namespace Infection
             base.DestroyEntity();
         }
 
+        /// <summary>
+        /// Drops the farthest entry once an insertion has put the list past Quantity.
+        /// </summary>
+        private void TrimClosestCells(List<Cell> ClosestCellsList, int Quantity)
+        {
+            if (ClosestCellsList.Count > Quantity)
+            {
+                ClosestCellsList.RemoveAt(Quantity);
+                ClosestCellsDistances.RemoveAt(Quantity);
+            }
+        }
+
         //Helper functions.
         //Gets the closest cells ordered by distance a Collection by default.
         //Healthy.
@@ -140,12 +152,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            // The farthest entry drops out when the list is full.
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
@@ -193,11 +200,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
@@ -247,11 +250,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
@@ -298,11 +297,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
@@ -348,11 +343,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
@@ -398,11 +389,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
@@ -449,11 +436,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
@@ -500,11 +483,7 @@ namespace Infection
                         {
                             ClosestCellsList.Insert(j, OtherCell);
                             ClosestCellsDistances.Insert(j, CellCellDistance);
-                            if (ClosestCellsList.Count > Quantity)
-                            {
-                                ClosestCellsList.RemoveAt(Quantity);
-                                ClosestCellsDistances.RemoveAt(Quantity);
-                            }
+                            TrimClosestCells(ClosestCellsList, Quantity);
                             Inserted = true;
                             break;
                         }
