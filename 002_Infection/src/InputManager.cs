@@ -137,14 +137,13 @@ namespace Infection
                 if (Result.IsCompleted)
                 {
                     Device = StorageDevice.EndShowSelector(Result);
+                    CheckingForStorageDevice = false;
                     // A selector closed without a choice gives no device; it is shown again.
                     if (Device == null)
                     {
-                        CheckingForStorageDevice = false;
                         return;
                     }
                     HasStorageDevice = true;
-                    CheckingForStorageDevice = false;
 
                     CellularUniverse SomeCellularUniverse = (CellularUniverse)CurrentUniverse;
                     SomeCellularUniverse.LevelGenerator1.LoadLevels();
