@@ -57,7 +57,7 @@ namespace HiveMind1
 			// The sign tells which side of the line the centre lies on. For example, P1 at (0,0),
 			// P2 at (2,0) and centre (1,-3) give 3.
 			PerpendicularDistance = Vector2.Dot(P1ToCenter, PerpendicularVector);
-			CenterToSegmentDistance = (float)Math.Abs(PerpendicularDistance);
+			CenterToSegmentDistance = Math.Abs(PerpendicularDistance);
 			// The radius minus the distance from the centre to the line. It is positive when the
 			// circle crosses the line, whatever the segment's ends.
 			IntersectionDistance = Radius1 - CenterToSegmentDistance;

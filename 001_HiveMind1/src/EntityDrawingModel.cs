@@ -151,7 +151,7 @@ namespace HiveMind1
 			DrawingDestinationRectangle.Y = (int) ((ScreenDimensions.Y - (CenterPosition.Y - CurrentUniverseDrawing.CoordinateCenter.Y + CurrentUniverseDrawing.DownDistance)));
 			// Turns the given angle into a screen rotation with a quarter-turn offset and the sign
 			// flipped for the downward screen Y axis.
-			DrawingRotation = MathHelper.PiOver2 - (float) Rotation;
+			DrawingRotation = MathHelper.PiOver2 - Rotation;
 			// Brings the angle back into 0 to 2π by a single turn, so an input more than one turn
 			// outside that range stays outside it.
 			if(DrawingRotation<0)
@@ -179,7 +179,7 @@ namespace HiveMind1
 			DrawingDestinationRectangle.Height = (int) Height;
 			DrawingDestinationRectangle.X = (int) (CenterPosition.X - CurrentUniverseDrawing.CoordinateCenter.X + CurrentUniverseDrawing.LeftDistance);
 			DrawingDestinationRectangle.Y = (int) ((ScreenDimensions.Y - (CenterPosition.Y - CurrentUniverseDrawing.CoordinateCenter.Y + CurrentUniverseDrawing.DownDistance)));
-			DrawingRotation = MathHelper.PiOver2 - (float) Rotation;
+			DrawingRotation = MathHelper.PiOver2 - Rotation;
 			if(DrawingRotation<0)
 			{
 				DrawingRotation += MathHelper.TwoPi;
