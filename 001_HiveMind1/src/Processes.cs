@@ -93,22 +93,22 @@ namespace HiveMind1
             // Decremented first so ActiveProcessesCount already names the last occupied slot used
             // in the swap below.
             ActiveProcessesCount--;
-            int AuxiliarInteger;
+            int Index;
 
-            AuxiliarInteger = ProcessReference.ActiveProcessIndex;
-            ActiveProcessesList[AuxiliarInteger].DestroyProcess();
-            ActiveProcessesList[AuxiliarInteger] = null;
+            Index = ProcessReference.ActiveProcessIndex;
+            ActiveProcessesList[Index].DestroyProcess();
+            ActiveProcessesList[Index] = null;
 
             // When the removed process was already last, nothing moves and its cleared slot is
             // simply dropped.
-            if ( AuxiliarInteger != ActiveProcessesCount )
+            if ( Index != ActiveProcessesCount )
             {
-                ActiveProcessesList[AuxiliarInteger] =
+                ActiveProcessesList[Index] =
                  ActiveProcessesList[ActiveProcessesCount];
                 // The moved process must learn its new slot, or a later removal would clear the
                 // wrong entry.
-                ActiveProcessesList[AuxiliarInteger].ActiveProcessIndex =
-                 AuxiliarInteger;
+                ActiveProcessesList[Index].ActiveProcessIndex =
+                 Index;
                 ActiveProcessesList[ActiveProcessesCount] = null;
             }
         }
