@@ -7,7 +7,7 @@ namespace Infection {
     class BackgroundDrawings : EntityDrawingModel {
         Background Background1;
 
-        public BackgroundDrawings() : base(0, DrawingTypes.CLOSEUP_RECTANGLE) {
+        public BackgroundDrawings() : base((int)Cellular_Universe_Entities.BACKGROUNDS, DrawingTypes.CLOSEUP_RECTANGLE) {
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace Infection
         /// Base arguments pick the two entity families compared: cells first, bridges second.
         /// </summary>
         public CellBridgeCollisions()
-            : base(2, 4)
+            : base((int)Cellular_Universe_Entities.CELLS, (int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES)
         {
             CollisionGeometry = new CircleSegmentIntersectionGeometry();
         }
@@ -97,7 +97,7 @@ namespace Infection
                                 // Vibration happens only when the player cell hits deeply.
                                 if (Cell1.CellType == CellTypes.USER_CONTROLLED_TCELL)
                                 {
-                                    ((InputManager)CurrentUniverse.Managers[0]).Vibrate(10, 0.3f);
+                                    ((InputManager)CurrentUniverse.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Vibrate(10, 0.3f);
                                 }
                                 if (CellCellPlasmaBridge1.CellCellPlasmaBridgeType == CellCellPlasmaBridgeTypes.STRUCTURAL_BRIDGE)
                                 {

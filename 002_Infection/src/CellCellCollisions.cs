@@ -28,7 +28,7 @@ namespace Infection
         /// CellCellCollisions: constructor that simply does all the basic initializations.
         /// </summary>
         public CellCellCollisions()
-            : base(2, 2)
+            : base((int)Cellular_Universe_Entities.CELLS, (int)Cellular_Universe_Entities.CELLS)
         {
             CollisionGeometry = new CircleCircleIntersectionGeometry();
         }

@@ -55,7 +55,7 @@ namespace Infection
                 }
                 if(this.Cell1.CellType==CellTypes.USER_CONTROLLED_TCELL)
                 {
-                    ((InputManager)this.CurrentUniverse.Managers[0]).Vibrate(10,0.3f);
+                    ((InputManager)this.CurrentUniverse.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Vibrate(10,0.3f);
                 }
                 ((CellularUniverse)(this.CurrentUniverse)).LimbGenerator1.RetractLimbs(CellCellPlasmaBridge1);
                 ((CellularUniverse)(this.CurrentUniverse)).LinkGenerator1.DestroyBridge(CellCellPlasmaBridge1);

@@ -17,7 +17,7 @@ namespace Infection
 
         // Constructor
         public CellCellPlasmaBridgeDrawings()
-            : base(4, DrawingTypes.ROTATED_RECTANGLE)
+            : base((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES, DrawingTypes.ROTATED_RECTANGLE)
         {
         }
 

@@ -14,10 +14,10 @@ namespace Infection
         Cell Cell1;
 
         /// <summary>
-        /// The 2 is handed to the base collision model; its meaning is set there.
+        /// Works on the cell family.
         /// </summary>
         public CellConfinementCollisions()
-            : base(2)
+            : base((int)Cellular_Universe_Entities.CELLS)
         {
         }
 

@@ -26,7 +26,7 @@ namespace Infection
         /// <summary>
         /// Constructor of CellDrawings.
         /// </summary>
-        public CellDrawings() : base(2, DrawingTypes.FIXED_RECTANGLE) { }
+        public CellDrawings() : base((int)Cellular_Universe_Entities.CELLS, DrawingTypes.FIXED_RECTANGLE) { }
 
         // Other methods 
 

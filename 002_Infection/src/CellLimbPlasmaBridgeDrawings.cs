@@ -16,7 +16,7 @@ namespace Infection
         //------------------------------------------------------------------------------
         //Default constructor.
         public CellLimbPlasmaBridgeDrawings()
-            : base(5, HiveMind1.DrawingTypes.ROTATED_RECTANGLE)
+            : base((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, HiveMind1.DrawingTypes.ROTATED_RECTANGLE)
         {
         }
 

@@ -9,7 +9,7 @@ namespace Infection {
     class CellWallCollisions : UnaryCollisionModel {
         Cell Cell1;
 
-        public CellWallCollisions() : base(2) {
+        public CellWallCollisions() : base((int)Cellular_Universe_Entities.CELLS) {
         }
 
         public override void ManageCollisions() {

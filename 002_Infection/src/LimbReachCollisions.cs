@@ -15,10 +15,10 @@ namespace Infection
         private Cell Cell1;
 
         /// <summary>
-        /// The 3 is passed to the base class unchanged; its meaning is set by UnaryCollisionModel.
+        /// Works on the limb family.
         /// </summary>
         public LimbReachCollisions() :
-            base(3)
+            base((int)Cellular_Universe_Entities.LIMBS)
         {
         }
 

@@ -12,7 +12,7 @@ namespace Infection
         Microsoft.Xna.Framework.Vector2 Origin;
         //Default constructor.
         public ParticleDrawings()
-            : base(6, HiveMind1.DrawingTypes.FIXED_RECTANGLE)
+            : base((int)Cellular_Universe_Entities.PARTICLES, HiveMind1.DrawingTypes.FIXED_RECTANGLE)
         {
         }
         //Function called when drawing the particle object.

@@ -93,7 +93,7 @@ namespace Infection
                     // midpoint and half extent widened by the projectile radius. The y axis is
                     // tested only if x passes.
                     CollisionPossibleCenter.X = (CellCellPlasmaBridge1.P1.X + CellCellPlasmaBridge1.P2.X)/2;
-                    CollisionPossibleLenght.X = (float)(Math.Abs(CellCellPlasmaBridge1.P2.X - CellCellPlasmaBridge1.P1.X) / 2);
+                    CollisionPossibleLenght.X = Math.Abs(CellCellPlasmaBridge1.P2.X - CellCellPlasmaBridge1.P1.X) / 2;
 
                     // Check possible collision in the x axis
                     if (Math.Abs(Projectile1.Position.X - CollisionPossibleCenter.X) > Projectile1.Radius + CollisionPossibleLenght.X)
@@ -102,7 +102,7 @@ namespace Infection
                     }
 
                     CollisionPossibleCenter.Y =  (CellCellPlasmaBridge1.P1.Y + CellCellPlasmaBridge1.P2.Y)/2;
-                    CollisionPossibleLenght.Y =  (float)(Math.Abs(CellCellPlasmaBridge1.P2.Y  - CellCellPlasmaBridge1.P1.Y ) / 2);
+                    CollisionPossibleLenght.Y =  Math.Abs(CellCellPlasmaBridge1.P2.Y  - CellCellPlasmaBridge1.P1.Y ) / 2;
 
                     // Check possible collision in the y axis
                     if (Math.Abs(Projectile1.Position.Y  - CollisionPossibleCenter.Y)  > Projectile1.Radius + CollisionPossibleLenght.Y)

@@ -13,7 +13,7 @@ namespace Infection {
         Cell Cell1;
         CircleCircleIntersectionGeometry CollisionGeometry;
 
-        public ProjectileCellCollisions() : base(1, 2) {
+        public ProjectileCellCollisions() : base((int)Cellular_Universe_Entities.PROJECTILES, (int)Cellular_Universe_Entities.CELLS) {
             this.CollisionGeometry = new CircleCircleIntersectionGeometry();
         }
 

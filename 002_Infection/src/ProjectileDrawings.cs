@@ -13,7 +13,7 @@ namespace Infection
         private Vector2 Origin;
 
         public ProjectileDrawings()
-            : base(1, DrawingTypes.FIXED_RECTANGLE)
+            : base((int)Cellular_Universe_Entities.PROJECTILES, DrawingTypes.FIXED_RECTANGLE)
         {
         }
 

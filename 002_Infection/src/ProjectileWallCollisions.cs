@@ -19,7 +19,7 @@ namespace Infection
         /// <summary>
         /// ProjectileWallCollisions: constructor that simply does all the basic initializations.
         /// </summary>
-        public ProjectileWallCollisions() : base(1)
+        public ProjectileWallCollisions() : base((int)Cellular_Universe_Entities.PROJECTILES)
         {
         }
         /// <summary>
