@@ -8,7 +8,7 @@ namespace Infection {
     class CameraManager : Manager {
         Vector2 TCellPosition;
 
-        public CameraManager() : base(1) {
+        public CameraManager() : base((int)Cellular_Universe_Managers.CAMERA_MANAGER) {
         }
 
         public override void Reset() {
@@ -16,9 +16,9 @@ namespace Infection {
         }
 
         public override void Update() {
-            // Managers[0] is expected to be the InputManager that owns the T cell.
-            TCellPosition.X = ((InputManager)Managers[0]).TCell.Position.X;
-            TCellPosition.Y = ((InputManager)Managers[0]).TCell.Position.Y;
+            // The input manager slot is expected to hold the InputManager that owns the T cell.
+            TCellPosition.X = ((InputManager)Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell.Position.X;
+            TCellPosition.Y = ((InputManager)Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell.Position.Y;
             // Each axis is updated on its own, so at an edge the camera stops on that axis while
             // it keeps following on the other.
             if (TCellPosition.X < ((CellularUniverse)CurrentUniverse).CameraSpace.X / 2 && TCellPosition.X > -((CellularUniverse)CurrentUniverse).CameraSpace.X / 2) {

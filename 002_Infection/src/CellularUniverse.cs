@@ -294,18 +294,18 @@ namespace Infection
 		protected override void ModelEntities()
 		{
 			// Add entities to the entity space.
-			CurrentEntitySpace.AddFamily(new Backgrounds(0, 3));
+			CurrentEntitySpace.AddFamily(new Backgrounds((int)Cellular_Universe_Entities.BACKGROUNDS, 3));
 			// The first argument of each entity family runs 0 to 6 in the order of addition, with
 			// no gap or repeat. A new family should take the next free number, and the count
 			// passed to the base constructor should change with it.
-			CurrentEntitySpace.AddFamily(new Projectiles(1, 100));
+			CurrentEntitySpace.AddFamily(new Projectiles((int)Cellular_Universe_Entities.PROJECTILES, 100));
 			// Cells and limbs both take 200 as the second argument, and cell-to-cell bridges take
 			// 300. CellLimbPlasmaBridges takes 200, the same as Limbs.
-			CurrentEntitySpace.AddFamily(new Cells(2, 200));
-			CurrentEntitySpace.AddFamily(new Limbs(3, 200));
-			CurrentEntitySpace.AddFamily(new CellCellPlasmaBridges(4, 300));
-			CurrentEntitySpace.AddFamily(new CellLimbPlasmaBridges(5, 200));
-			CurrentEntitySpace.AddFamily(new Particles(6, 300));
+			CurrentEntitySpace.AddFamily(new Cells((int)Cellular_Universe_Entities.CELLS, 200));
+			CurrentEntitySpace.AddFamily(new Limbs((int)Cellular_Universe_Entities.LIMBS, 200));
+			CurrentEntitySpace.AddFamily(new CellCellPlasmaBridges((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES, 300));
+			CurrentEntitySpace.AddFamily(new CellLimbPlasmaBridges((int)Cellular_Universe_Entities.CELL_LIMB_PLASMA_BRIDGES, 200));
+			CurrentEntitySpace.AddFamily(new Particles((int)Cellular_Universe_Entities.PARTICLES, 300));
 			base.ModelEntities();
 		}
 
@@ -313,28 +313,28 @@ namespace Infection
 		protected override void ModelProcesses()
 		{
 			// Add processes to the process space.
-			CurrentProcessSpace.AddFamily(new DynamicalEnvironment.AccelerationDynamics(0, 500));
+			CurrentProcessSpace.AddFamily(new DynamicalEnvironment.AccelerationDynamics((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, 500));
 			// The first argument of each process family runs 0 to 15 in order of addition.
 			// AccelerationDynamics takes 0 at the start and LinearMovements takes 15 at the end,
 			// with every cell, limb and link behaviour numbered between them. A new process family
 			// inserted here shifts every later number.
-			CurrentProcessSpace.AddFamily(new ParticleBehaviors(1, 300));
-			CurrentProcessSpace.AddFamily(new LocalTypeACooperations(2, 200));
-			CurrentProcessSpace.AddFamily(new LocalTypeBCooperations(3, 200));
-			CurrentProcessSpace.AddFamily(new LocalTypeCCooperations(4, 200));
-			CurrentProcessSpace.AddFamily(new LocalTypeECooperations(5, 200));
-			CurrentProcessSpace.AddFamily(new LocalTypeFCooperations(6, 200));
-			CurrentProcessSpace.AddFamily(new BrownianCellBehaviors(7, 200));
+			CurrentProcessSpace.AddFamily(new ParticleBehaviors((int)Cellular_Universe_Processes.PARTICLE_BEHAVIORS, 300));
+			CurrentProcessSpace.AddFamily(new LocalTypeACooperations((int)Cellular_Universe_Processes.TYPE_A_LOCAL_CELLULAR_COOPERATIONS, 200));
+			CurrentProcessSpace.AddFamily(new LocalTypeBCooperations((int)Cellular_Universe_Processes.TYPE_B_LOCAL_CELLULAR_COOPERATIONS, 200));
+			CurrentProcessSpace.AddFamily(new LocalTypeCCooperations((int)Cellular_Universe_Processes.TYPE_C_LOCAL_CELLULAR_COOPERATIONS, 200));
+			CurrentProcessSpace.AddFamily(new LocalTypeECooperations((int)Cellular_Universe_Processes.TYPE_E_LOCAL_CELLULAR_COOPERATIONS, 200));
+			CurrentProcessSpace.AddFamily(new LocalTypeFCooperations((int)Cellular_Universe_Processes.TYPE_F_LOCAL_CELLULAR_COOPERATIONS, 200));
+			CurrentProcessSpace.AddFamily(new BrownianCellBehaviors((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, 200));
 			// The traveling, mover and chasing behaviours take smaller second arguments (65, 50
 			// and 50) than the other cell behaviours, which take 200 or 100.
-			CurrentProcessSpace.AddFamily(new TravelingCellBehaviors(8, 65));
-			CurrentProcessSpace.AddFamily(new MoverCellBehaviors(9, 50));
-			CurrentProcessSpace.AddFamily(new ChasingCellBehaviors(10, 50));
-			CurrentProcessSpace.AddFamily(new ConfinedCellBehaviors(11, 100));
-			CurrentProcessSpace.AddFamily(new LimbBehaviors(12, 200));
-			CurrentProcessSpace.AddFamily(new CellCellLinks(13, 300));
-			CurrentProcessSpace.AddFamily(new CellLimbLinks(14, 200));
-			CurrentProcessSpace.AddFamily(new DynamicalEnvironment.LinearMovements(15, 500));
+			CurrentProcessSpace.AddFamily(new TravelingCellBehaviors((int)Cellular_Universe_Processes.TRAVELING_CELL_BEHAVIOR, 65));
+			CurrentProcessSpace.AddFamily(new MoverCellBehaviors((int)Cellular_Universe_Processes.MOVER_CELL_BEHAVIOR, 50));
+			CurrentProcessSpace.AddFamily(new ChasingCellBehaviors((int)Cellular_Universe_Processes.CHASING_CELL_BEHAVIOR, 50));
+			CurrentProcessSpace.AddFamily(new ConfinedCellBehaviors((int)Cellular_Universe_Processes.CONFINED_CELL_BEHAVIOR, 100));
+			CurrentProcessSpace.AddFamily(new LimbBehaviors((int)Cellular_Universe_Processes.LIMB_BEHAVIORS, 200));
+			CurrentProcessSpace.AddFamily(new CellCellLinks((int)Cellular_Universe_Processes.CELL_CELL_LINKS, 300));
+			CurrentProcessSpace.AddFamily(new CellLimbLinks((int)Cellular_Universe_Processes.CELL_LIMB_LINKS, 200));
+			CurrentProcessSpace.AddFamily(new DynamicalEnvironment.LinearMovements((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, 500));
 			base.ModelProcesses();
 		}
 

@@ -563,12 +563,12 @@ namespace Infection
         }
 
         /// <summary>
-        /// Assumes Managers[0] is the InputManager that owns the player's T-cell; the cast throws
+        /// Assumes the input manager slot holds the InputManager that owns the player's T-cell; the cast throws
         /// if it is not. Quantity 0 or less grows nothing.
         /// </summary>
         public void GenerateTCellLimbs(int Quantity)
         {
-            Cell Cell1 = ((InputManager)CellularUniverse1.Managers[0]).TCell;
+            Cell Cell1 = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell;
 
             for (int i = 1; i <= Quantity; i++)
             {

@@ -145,17 +145,17 @@ namespace Infection
 
         #region SetPlasmaBridgeLink(CellCellPlasmaBridge CellCellPlasmaBridge1)
         /// <summary>
-        /// Creates the link process from process family 13 between the bridge's two cells and sets
+        /// Creates the link process from the CELL_CELL_LINKS family between the bridge's two cells and sets
         /// its flags and numbers by bridge kind. Cell1, Cell2 and the bridge type must already be
         /// set on the bridge, because they are read here. A kind with no case leaves the link at
         /// whatever defaults the process starts with.
         /// </summary>
         public void SetPlasmaBridgeLink(CellCellPlasmaBridge CellCellPlasmaBridge1)
         {
-            // The cast assumes process family 13 builds a CellCellLink; any other type throws
+            // The cast assumes the CELL_CELL_LINKS family builds a CellCellLink; any other type throws
             // InvalidCastException.
             CellCellLink CellCellLink1 = 
-                (CellCellLink)CellularUniverse1.CurrentProcessSpace.CreateProcess(13,
+                (CellCellLink)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CELL_CELL_LINKS,
                     CellCellPlasmaBridge1.Cell1, CellCellPlasmaBridge1.Cell2, CellCellPlasmaBridge1);
 
             // Every case sets all nine flags so nothing depends on the link's defaults. Exactly
@@ -403,11 +403,11 @@ namespace Infection
             switch (CellCellPlasmaBridgeType)
             {
                 case CellCellPlasmaBridgeTypes.HEALTHY_UNIDIRECTIONAL_ELASTIC_ATTRACTION:
-                    // Entity family 4 must build a CellCellPlasmaBridge, or the cast throws. The
+                    // The CELL_CELL_PLASMA_BRIDGES family must build a CellCellPlasmaBridge, or the cast throws. The
                     // cells and the type are assigned before SetPlasmaBridgeLink, which reads all
                     // three.
                     CellCellPlasmaBridge1 = 
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.HEALTHY_UNIDIRECTIONAL_ELASTIC_ATTRACTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -416,7 +416,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.HEALTHY_BIDIRECTIONAL_ELASTIC_ATTRACTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.HEALTHY_BIDIRECTIONAL_ELASTIC_ATTRACTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -425,7 +425,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.HEALTHY_HARD_DISTANCE:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.HEALTHY_HARD_DISTANCE));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -434,7 +434,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.HEALTHY_ABSORPTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.HEALTHY_ABSORPTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -443,7 +443,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.STRUCTURAL_BRIDGE:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.STRUCTURAL_BRIDGE));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -452,7 +452,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_A_INFECTED_BIDIRECTIONAL_ELASTIC_ATTRACTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_A_INFECTED_BIDIRECTIONAL_ELASTIC_ATTRACTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -461,7 +461,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_A_ELASTIC_INFECTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_A_ELASTIC_INFECTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -470,7 +470,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_B_INFECTED_BIDIRECTIONAL_ELASTIC_ATTRACTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_B_INFECTED_BIDIRECTIONAL_ELASTIC_ATTRACTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -479,7 +479,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_B_ELASTIC_INFECTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_B_ELASTIC_INFECTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -488,7 +488,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_C_INFECTED_BIDIRECTIONAL_HARD_DISTANCE:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_C_INFECTED_BIDIRECTIONAL_HARD_DISTANCE));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -497,7 +497,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_C_ELASTIC_INFECTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_C_ELASTIC_INFECTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -506,7 +506,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_E_INFECTED_BIDIRECTIONAL_HARD_DISTANCE:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_E_INFECTED_BIDIRECTIONAL_HARD_DISTANCE));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -515,7 +515,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_E_ELASTIC_INFECTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_E_ELASTIC_INFECTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -524,7 +524,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_F_INFECTED_BIDIRECTIONAL_ELASTIC_ATTRACTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_F_INFECTED_BIDIRECTIONAL_ELASTIC_ATTRACTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;
@@ -533,7 +533,7 @@ namespace Infection
                     break;
                 case CellCellPlasmaBridgeTypes.TYPE_F_ELASTIC_INFECTION:
                     CellCellPlasmaBridge1 =
-                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity(4,
+                        (CellCellPlasmaBridge)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELL_CELL_PLASMA_BRIDGES,
                             MinimumRadius, Cell1.Position, Cell2.Position, GetBridgeTexture(CellCellPlasmaBridgeTypes.TYPE_F_ELASTIC_INFECTION));
                     CellCellPlasmaBridge1.Cell1 = Cell1;
                     CellCellPlasmaBridge1.Cell2 = Cell2;

@@ -11,7 +11,7 @@ namespace Infection
     /// </summary>
     class ParticleGeneratorManager : Manager
     {
-        public ParticleGeneratorManager() : base(2)
+        public ParticleGeneratorManager() : base((int)Cellular_Universe_Managers.PARTICLE_GENERATOR_MANAGER)
         {
         }
         public override void Reset()

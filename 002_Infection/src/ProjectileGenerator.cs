@@ -79,10 +79,10 @@ namespace Infection
             {
                 case ProjectileTypes.ANTIBODY:
                     // This cell is read but not used further in this branch.
-                    Cell TCell = ((InputManager)CellularUniverse1.Managers[0]).TCell;
+                    Cell TCell = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell;
                     // CreateEntity may return null, so every branch checks it before setting
                     // attributes.
-                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity(1, Position, 23f, ProjectileTexture1);
+                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PROJECTILES, Position, 23f, ProjectileTexture1);
                     if (NewProjectile != null)
                     {
                         NewProjectile.ProjectileType = ProjectileTypes.ANTIBODY;
@@ -94,18 +94,18 @@ namespace Infection
                         // Only antibodies are directed, so only they take their rotation from the
                         // speed vector.
                         NewProjectile.RotationAngle = Transformations.GetRealAngle(NewProjectile.Speed);
-                        // Process family 0 is created with just the projectile, before the family
-                        // 15 movement with its extra arguments.
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewProjectile);
+                        // The acceleration process is created with just the projectile, before the
+                        // linear movement with its extra arguments.
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewProjectile);
                         // Arguments follow LinearMovement's order: movement on, friction 1 (speed
                         // kept each frame), rotation off, rotation friction 0.
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewProjectile, true, 1f,
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewProjectile, true, 1f,
                             false, 0f);
                     }
                     break;
 
                 case ProjectileTypes.TYPE_A_VIRUS:
-                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity(1, Position, 20f, ProjectileTexture2);
+                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PROJECTILES, Position, 20f, ProjectileTexture2);
                     if (NewProjectile != null)
                     {
                         // Each virus adds one to the capsule count; KillProjectile takes it back,
@@ -119,16 +119,16 @@ namespace Infection
                         // Viruses are marked to die when they slow, which the 0.98 friction below
                         // leads to over time.
                         NewProjectile.DieOnSlowMovement = true;
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewProjectile);
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewProjectile);
                         // Friction 0.98 keeps 98% of speed per frame, so after 50 frames about 36%
                         // remains.
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewProjectile, true, 0.98f,
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewProjectile, true, 0.98f,
                             false, 0f);
                     }
                     break;
 
                 case ProjectileTypes.TYPE_B_VIRUS:
-                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity(1, Position, 20f, ProjectileTexture3);
+                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PROJECTILES, Position, 20f, ProjectileTexture3);
                     if (NewProjectile != null)
                     {
                         CellularUniverse1.LevelGenerator1.TotalViralCapsules += 1;
@@ -136,14 +136,14 @@ namespace Infection
                         NewProjectile.Speed.Y = Direction.Y * (6 + 5 * (float)CellularUniverse1.Randomness.NextDouble());
                         NewProjectile.ProjectileType = ProjectileTypes.TYPE_B_VIRUS;
                         NewProjectile.DieOnSlowMovement = true;
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewProjectile);
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewProjectile, true, 0.98f,
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewProjectile);
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewProjectile, true, 0.98f,
                             false, 0f);
                     }
                     break;
 
                 case ProjectileTypes.TYPE_C_VIRUS:
-                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity(1, Position, 20f, ProjectileTexture4);
+                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PROJECTILES, Position, 20f, ProjectileTexture4);
                     if (NewProjectile != null)
                     {
                         CellularUniverse1.LevelGenerator1.TotalViralCapsules += 1;
@@ -151,14 +151,14 @@ namespace Infection
                         NewProjectile.Speed.Y = Direction.Y * (6 + 5 * (float)CellularUniverse1.Randomness.NextDouble());
                         NewProjectile.ProjectileType = ProjectileTypes.TYPE_C_VIRUS;
                         NewProjectile.DieOnSlowMovement = true;
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewProjectile);
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewProjectile, true, 0.98f,
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewProjectile);
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewProjectile, true, 0.98f,
                             false, 0f);
                     }
                     break;
 
                 case ProjectileTypes.TYPE_E_VIRUS:
-                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity(1, Position, 20f, ProjectileTexture5);
+                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PROJECTILES, Position, 20f, ProjectileTexture5);
                     if (NewProjectile != null)
                     {
                         CellularUniverse1.LevelGenerator1.TotalViralCapsules += 1;
@@ -166,16 +166,16 @@ namespace Infection
                         NewProjectile.Speed.Y = Direction.Y * (5 + 5 * (float)CellularUniverse1.Randomness.NextDouble());
                         NewProjectile.ProjectileType = ProjectileTypes.TYPE_E_VIRUS;
                         NewProjectile.DieOnSlowMovement = true;
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewProjectile);
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewProjectile);
                         // Types E and F use friction 0.99, keeping about 61% of speed after 50
                         // frames and travelling further.
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewProjectile, true, 0.99f,
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewProjectile, true, 0.99f,
                             false, 0f);
                     }
                     break;
 
                 case ProjectileTypes.TYPE_F_VIRUS:
-                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity(1, Position, 20f, ProjectileTexture6);
+                    NewProjectile = (Projectile)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.PROJECTILES, Position, 20f, ProjectileTexture6);
                     if (NewProjectile != null)
                     {
                         CellularUniverse1.LevelGenerator1.TotalViralCapsules += 1;
@@ -183,8 +183,8 @@ namespace Infection
                         NewProjectile.Speed.Y = Direction.Y * (5 + 5 * (float)CellularUniverse1.Randomness.NextDouble());
                         NewProjectile.ProjectileType = ProjectileTypes.TYPE_F_VIRUS;
                         NewProjectile.DieOnSlowMovement = true;
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewProjectile);
-                        CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewProjectile, true, 0.99f,
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewProjectile);
+                        CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewProjectile, true, 0.99f,
                             false, 0f);
                     }
                     break;
