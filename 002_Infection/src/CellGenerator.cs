@@ -257,24 +257,24 @@ namespace Infection
 
 
         /// <summary>
-        /// Creates the player's T cell at the origin and hands it to the input manager. Managers[0]
-        /// must be an InputManager or the casts throw.
+        /// Creates the player's T cell at the origin and hands it to the input manager. Its slot
+        /// must hold an InputManager or the casts throw.
         /// </summary>
         public void GenerateTCell()
         {
 
-            Cell NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, new Vector2(0, 0), 50f, CellularUniverse1.TCellTexture);
-            NewCell1.Health = 255;
+            Cell NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, new Vector2(0, 0), TCellControl.Radius, CellularUniverse1.TCellTexture);
+            NewCell1.Health = Cell.MaxHealth;
             NewCell1.CellType = CellTypes.USER_CONTROLLED_TCELL;
 
-            CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
             // The last process gets friction 0.95, a little higher than the 0.91 to 0.94 used for
             // other moving cells.
-            CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.95f, false, 0f);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.95f, false, 0f);
 
             // Control it
-            ((InputManager)CellularUniverse1.Managers[0]).TCell = NewCell1;
-            ((InputManager)CellularUniverse1.Managers[0]).TCellControl1.TCell = NewCell1;
+            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell = NewCell1;
+            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1.TCell = NewCell1;
         }
 
         /// <summary>
@@ -301,13 +301,13 @@ namespace Infection
                     // Radius is in [40, 50); the other healthy types use their own ranges, and the
                     // accumulator is fixed at 60.
                     Radius = 40 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.BROWNIAN_HEALTHY_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.BROWNIAN_HEALTHY_CELL));
                     NewCell1.CellType = CellTypes.BROWNIAN_HEALTHY_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = false;
 
                     BrownianCellBehavior1 =
-                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(7, NewCell1);
+                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, NewCell1);
 
                     BrownianCellBehavior1.SpeedLimit = 4f;
 
@@ -317,20 +317,20 @@ namespace Infection
                     // MovementChance is in [0.2, 0.5).
                     BrownianCellBehavior1.MovementChance = 0.2f + 0.3f * (float)CellularUniverse1.Randomness.NextDouble();
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.91f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.91f, false, 0f);
                     break;
 
                 case CellTypes.TRAVELING_HEALTHY_CELL:
 
                     Radius = 40 + 15 * (float)CellularUniverse1.Randomness.NextDouble();
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.TRAVELING_HEALTHY_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.TRAVELING_HEALTHY_CELL));
                     NewCell1.CellType = CellTypes.TRAVELING_HEALTHY_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = false;
 
                     TravelingCellBehavior1 =
-                        (TravelingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(8, NewCell1);
+                        (TravelingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.TRAVELING_CELL_BEHAVIOR, NewCell1);
 
                     TravelingCellBehavior1.MinMovementSpeed = 1f;
                     TravelingCellBehavior1.MaxMovementSpeed = 3f;
@@ -342,21 +342,21 @@ namespace Infection
                     TravelingCellBehavior1.DirectionChangeChance = 0.006f + 0.03f * (float)CellularUniverse1.Randomness.NextDouble();
                     TravelingCellBehavior1.ChangeDirection();
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
                     break;
 
                 case CellTypes.CONFINED_HEALTHY_CELL:
 
 
                     Radius = 40 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.CONFINED_HEALTHY_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.CONFINED_HEALTHY_CELL));
                     NewCell1.CellType = CellTypes.CONFINED_HEALTHY_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = false;
 
                     ConfinedCellBehavior1 =
-                        (ConfinedCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(11, NewCell1, Position, NewCell1.Radius / 4);
+                        (ConfinedCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CONFINED_CELL_BEHAVIOR, NewCell1, Position, NewCell1.Radius / 4);
 
                     ConfinedCellBehavior1.MinMovementSpeed = 2f;
                     ConfinedCellBehavior1.MaxMovementSpeed = 5f;
@@ -364,20 +364,20 @@ namespace Infection
 
                     ConfinedCellBehavior1.MovementChance = 0.2f + 0.2f * (float)CellularUniverse1.Randomness.NextDouble();
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.94f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.94f, false, 0f);
                     break;
 
                 case CellTypes.CLUSTER_HEALTHY_CELL:
 
                     Radius = 50 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.CLUSTER_HEALTHY_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.CLUSTER_HEALTHY_CELL));
                     NewCell1.CellType = CellTypes.CLUSTER_HEALTHY_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = false;
 
                     BrownianCellBehavior1 =
-                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(7, NewCell1);
+                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, NewCell1);
                        
 
                     BrownianCellBehavior1.MinMovementSpeed = 2f;
@@ -385,17 +385,17 @@ namespace Infection
                     BrownianCellBehavior1.SpeedLimit = 4f;
                     BrownianCellBehavior1.MovementChance = 0.1f + 0.2f * (float)CellularUniverse1.Randomness.NextDouble();
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.94f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.94f, false, 0f);
                     break;
 
 
                 case CellTypes.MOVER_HEALTHY_CELL:
 
                     Radius = 45 + 15 * (float)CellularUniverse1.Randomness.NextDouble();
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.MOVER_HEALTHY_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.MOVER_HEALTHY_CELL));
                     NewCell1.CellType = CellTypes.MOVER_HEALTHY_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = false;
 
                     // Grows five limbs before the mover behavior starts.
@@ -405,7 +405,7 @@ namespace Infection
                     }
 
                     MoverCellBehavior1 =
-                        (MoverCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(9, NewCell1);
+                        (MoverCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.MOVER_CELL_BEHAVIOR, NewCell1);
 
                     MoverCellBehavior1.MinMovementSpeed = 1f;
                     MoverCellBehavior1.MaxMovementSpeed = 3f;
@@ -416,8 +416,8 @@ namespace Infection
                     MoverCellBehavior1.GrabChance = 0.032f;
                     MoverCellBehavior1.ReleaseChance = 0.0023f;
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.94f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.94f, false, 0f);
                     break;
 
 
@@ -425,38 +425,38 @@ namespace Infection
 
 
                     Radius = 60f;
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.ACCUMULATOR_HEALTHY_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.ACCUMULATOR_HEALTHY_CELL));
                     NewCell1.CellType = CellTypes.ACCUMULATOR_HEALTHY_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = false;
 
                     ConfinedCellBehavior1 =
-                        (ConfinedCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(11, NewCell1, Position, NewCell1.Radius / 4);
+                        (ConfinedCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CONFINED_CELL_BEHAVIOR, NewCell1, Position, NewCell1.Radius / 4);
 
                     ConfinedCellBehavior1.MinMovementSpeed = 1f;
                     ConfinedCellBehavior1.MaxMovementSpeed = 3f;
                     ConfinedCellBehavior1.SpeedLimit = 3;
                     ConfinedCellBehavior1.MovementChance = 0.1f + 0.2f * (float)CellularUniverse1.Randomness.NextDouble();
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
                     break;
 
 
                 case CellTypes.TYPE_A_BOMB_INFECTED_CELL:
 
                     Radius = 50f;
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.TYPE_A_BOMB_INFECTED_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.TYPE_A_BOMB_INFECTED_CELL));
                     NewCell1.CellType = CellTypes.TYPE_A_BOMB_INFECTED_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = true;
 
                     // The chase target is read from the input manager when the bomb is made, so
                     // bombs made before GenerateTCell get whatever TCell held at that moment,
                     // possibly null.
                     ChasingCellBehavior1 =
-                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(10, NewCell1,
-                        ((InputManager)CellularUniverse1.Managers[0]).TCell);
+                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CHASING_CELL_BEHAVIOR, NewCell1,
+                        ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell);
 
                     ChasingCellBehavior1.MinMovementSpeed = 1f;
                     ChasingCellBehavior1.MaxMovementSpeed = 3f;
@@ -466,21 +466,21 @@ namespace Infection
                     // Next(4) gives 0 to 3, so DetonationTime is one of 50, 60, 70 or 80.
                     ChasingCellBehavior1.DetonationTime = 50 + 10 * CellularUniverse1.Randomness.Next(4);
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
                     break;
 
                 case CellTypes.TYPE_B_BOMB_INFECTED_CELL:
 
                     Radius = 50f;
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.TYPE_B_BOMB_INFECTED_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.TYPE_B_BOMB_INFECTED_CELL));
                     NewCell1.CellType = CellTypes.TYPE_B_BOMB_INFECTED_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = true;
 
                     ChasingCellBehavior1 =
-                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(10, NewCell1,
-                        ((InputManager)CellularUniverse1.Managers[0]).TCell);
+                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CHASING_CELL_BEHAVIOR, NewCell1,
+                        ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell);
 
                     ChasingCellBehavior1.MinMovementSpeed = 1f;
                     ChasingCellBehavior1.MaxMovementSpeed = 3f;
@@ -489,21 +489,21 @@ namespace Infection
                     ChasingCellBehavior1.ChasingChance = 1;
                     ChasingCellBehavior1.DetonationTime = 50 + 10 * CellularUniverse1.Randomness.Next(4);
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
                     break;
 
                 case CellTypes.TYPE_C_BOMB_INFECTED_CELL:
 
                     Radius = 50f;
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.TYPE_C_BOMB_INFECTED_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.TYPE_C_BOMB_INFECTED_CELL));
                     NewCell1.CellType = CellTypes.TYPE_C_BOMB_INFECTED_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = true;
 
                     ChasingCellBehavior1 =
-                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(10, NewCell1,
-                        ((InputManager)CellularUniverse1.Managers[0]).TCell);
+                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CHASING_CELL_BEHAVIOR, NewCell1,
+                        ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell);
 
                     ChasingCellBehavior1.MinMovementSpeed = 1f;
                     ChasingCellBehavior1.MaxMovementSpeed = 3f;
@@ -512,22 +512,22 @@ namespace Infection
                     ChasingCellBehavior1.ChasingChance = 1;
                     ChasingCellBehavior1.DetonationTime = 50 + 10 * CellularUniverse1.Randomness.Next(4);
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
                     break;
 
 
                 case CellTypes.TYPE_E_BOMB_INFECTED_CELL:
 
                     Radius = 50f;
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.TYPE_E_BOMB_INFECTED_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.TYPE_E_BOMB_INFECTED_CELL));
                     NewCell1.CellType = CellTypes.TYPE_E_BOMB_INFECTED_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = true;
 
                     ChasingCellBehavior1 =
-                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(10, NewCell1,
-                        ((InputManager)CellularUniverse1.Managers[0]).TCell);
+                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CHASING_CELL_BEHAVIOR, NewCell1,
+                        ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell);
 
                     ChasingCellBehavior1.MinMovementSpeed = 1f;
                     ChasingCellBehavior1.MaxMovementSpeed = 3f;
@@ -536,22 +536,22 @@ namespace Infection
                     ChasingCellBehavior1.ChasingChance = 1;
                     ChasingCellBehavior1.DetonationTime = 50 + 10 * CellularUniverse1.Randomness.Next(4);
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
                     break;
 
 
                 case CellTypes.TYPE_F_BOMB_INFECTED_CELL:
 
                     Radius = 50f;
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.TYPE_F_BOMB_INFECTED_CELL));
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.TYPE_F_BOMB_INFECTED_CELL));
                     NewCell1.CellType = CellTypes.TYPE_F_BOMB_INFECTED_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     NewCell1.Infected = true;
 
                     ChasingCellBehavior1 =
-                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(10, NewCell1,
-                        ((InputManager)CellularUniverse1.Managers[0]).TCell);
+                        (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CHASING_CELL_BEHAVIOR, NewCell1,
+                        ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCell);
 
                     ChasingCellBehavior1.MinMovementSpeed = 1f;
                     ChasingCellBehavior1.MaxMovementSpeed = 3f;
@@ -560,8 +560,8 @@ namespace Infection
                     ChasingCellBehavior1.ChasingChance = 1;
                     ChasingCellBehavior1.DetonationTime = 50 + 10 * CellularUniverse1.Randomness.Next(4);
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
                     break;
 
 
@@ -570,9 +570,9 @@ namespace Infection
                     Radius = 50 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
                     // Hard structural cells get neither movement nor friction processes, so they
                     // stay where they are placed.
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, BoneCellTexture1);
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, BoneCellTexture1);
                     NewCell1.CellType = CellTypes.HARD_STRUCTURAL_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
                     break;
 
                 case CellTypes.HARD_MOVING_STRUCTURAL_CELL:
@@ -582,13 +582,13 @@ namespace Infection
                 case CellTypes.SOFT_STRUCTURAL_CELL:
 
                     Radius = 50 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
-                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, BoneCellTexture1);
+                    NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, BoneCellTexture1);
                     NewCell1.CellType = CellTypes.SOFT_STRUCTURAL_CELL;
-                    NewCell1.Health = 255;
+                    NewCell1.Health = Cell.MaxHealth;
 
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
                     // Friction 1f here, where moving cells use 0.91 to 0.95.
-                    CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 1f, false, 0f);
+                    CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 1f, false, 0f);
                     break;
 
                 case CellTypes.SOFT_MOVING_STRUCTURAL_CELL:
@@ -635,21 +635,21 @@ namespace Infection
 
 
             Radius = 40 + 10 * (float)CellularUniverse1.Randomness.NextDouble();
-            NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity(2, Position, Radius, GetCellTexture(CellTypes.CHASING_HEALTHY_CELL));
+            NewCell1 = (Cell)CellularUniverse1.CurrentEntitySpace.CreateEntity((int)Cellular_Universe_Entities.CELLS, Position, Radius, GetCellTexture(CellTypes.CHASING_HEALTHY_CELL));
             NewCell1.CellType = CellTypes.CHASING_HEALTHY_CELL;
-            NewCell1.Health = 255;
+            NewCell1.Health = Cell.MaxHealth;
             NewCell1.Infected = false;
 
             ChasingCellBehavior1 =
-                (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(10, NewCell1, DestinationCell);
+                (ChasingCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.CHASING_CELL_BEHAVIOR, NewCell1, DestinationCell);
 
             ChasingCellBehavior1.MinMovementSpeed = 3f;
             ChasingCellBehavior1.MaxMovementSpeed = 6f;
             ChasingCellBehavior1.MovementChance = 0.6f;
             ChasingCellBehavior1.ChasingChance = 0.8f;
 
-            CellularUniverse1.CurrentProcessSpace.CreateProcess(0, NewCell1);
-            CellularUniverse1.CurrentProcessSpace.CreateProcess(15, NewCell1, true, 0.93f, false, 0f);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.ACCELERATION_DYNAMICS, NewCell1);
+            CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.LINEAR_MOVEMENTS, NewCell1, true, 0.93f, false, 0f);
 
 
         }
@@ -706,7 +706,7 @@ namespace Infection
 
                     Cell1.CellType = CellTypes.TYPE_A_INFECTED_CELL;
                     Cell1.CellTexture = GetCellTexture(CellTypes.TYPE_A_INFECTED_CELL);
-                    Cell1.Health = 255;
+                    Cell1.Health = Cell.MaxHealth;
                     Cell1.Infected = true;
                     Cell1.LinearMovement1.MovementFriction = 0.94f;
 
@@ -739,7 +739,7 @@ namespace Infection
                     // This overload takes the current position and radius, unlike the one used
                     // when healthy cells are created.
                     BrownianCellBehavior1 =
-                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(7, Cell1, Cell1.Position, Cell1.Radius);
+                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, Cell1, Cell1.Position, Cell1.Radius);
 
                     BrownianCellBehavior1.MinMovementSpeed = 1f;
                     BrownianCellBehavior1.MaxMovementSpeed = 2f;
@@ -747,7 +747,7 @@ namespace Infection
                     BrownianCellBehavior1.MovementChance = 0.2f;
 
                     LocalCellularCooperation1 =
-                        (LocalTypeACooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess(2, Cell1);
+                        (LocalTypeACooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.TYPE_A_LOCAL_CELLULAR_COOPERATIONS, Cell1);
 
                     LocalCellularCooperation1.ThinkingChance = 0.3f;
                     LocalCellularCooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.RETRACTING;
@@ -758,14 +758,14 @@ namespace Infection
 
                     Cell1.CellType = CellTypes.TYPE_B_INFECTED_CELL;
                     Cell1.CellTexture = GetCellTexture(CellTypes.TYPE_B_INFECTED_CELL);
-                    Cell1.Health = 255;
+                    Cell1.Health = Cell.MaxHealth;
                     Cell1.Infected = true;
                     Cell1.LinearMovement1.MovementFriction = 0.94f;
 
                     Cell1.CellularBehavior1.Die();
 
                     BrownianCellBehavior1 =
-                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(7, Cell1, Cell1.Position, Cell1.Radius);
+                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, Cell1, Cell1.Position, Cell1.Radius);
 
                     BrownianCellBehavior1.MinMovementSpeed = 1f;
                     BrownianCellBehavior1.MaxMovementSpeed = 2f;
@@ -773,7 +773,7 @@ namespace Infection
                     BrownianCellBehavior1.MovementChance = 0.2f;
 
                     LocalCellularCooperation2 =
-                        (LocalTypeBCooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess(3, Cell1);
+                        (LocalTypeBCooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.TYPE_B_LOCAL_CELLULAR_COOPERATIONS, Cell1);
 
 
                     LocalCellularCooperation2.GetLocalNeighborhood();
@@ -815,13 +815,13 @@ namespace Infection
 
                     Cell1.CellType = CellTypes.TYPE_C_INFECTED_CELL;
                     Cell1.CellTexture = GetCellTexture(CellTypes.TYPE_C_INFECTED_CELL);
-                    Cell1.Health = 255;
+                    Cell1.Health = Cell.MaxHealth;
                     Cell1.Infected = true;
 
                     Cell1.CellularBehavior1.Die();
 
                     BrownianCellBehavior1 =
-                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(7, Cell1, Cell1.Position, Cell1.Radius);
+                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, Cell1, Cell1.Position, Cell1.Radius);
 
                     BrownianCellBehavior1.MinMovementSpeed = 2f;
                     BrownianCellBehavior1.MaxMovementSpeed = 5f;
@@ -831,7 +831,7 @@ namespace Infection
                     BrownianCellBehavior1.MovementChance = 0.3f;
 
                     LocalCellularCooperation3 =
-                        (LocalTypeCCooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess(4, Cell1);
+                        (LocalTypeCCooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.TYPE_C_LOCAL_CELLULAR_COOPERATIONS, Cell1);
 
                     LocalCellularCooperation3.GetLocalNeighborhood();
 
@@ -891,14 +891,14 @@ namespace Infection
 
                     Cell1.CellType = CellTypes.TYPE_E_INFECTED_CELL;
                     Cell1.CellTexture = GetCellTexture(CellTypes.TYPE_E_INFECTED_CELL);
-                    Cell1.Health = 255;
+                    Cell1.Health = Cell.MaxHealth;
                     Cell1.Infected = true;
                     Cell1.LinearMovement1.MovementFriction = 0.94f;
 
                     Cell1.CellularBehavior1.Die();
 
                     BrownianCellBehavior1 =
-                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(7, Cell1, Cell1.Position, Cell1.Radius);
+                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, Cell1, Cell1.Position, Cell1.Radius);
 
                     BrownianCellBehavior1.MinMovementSpeed = 1f;
                     BrownianCellBehavior1.MaxMovementSpeed = 2f;
@@ -906,7 +906,7 @@ namespace Infection
                     BrownianCellBehavior1.MovementChance = 0.2f;
 
                     LocalCellularCooperation4 =
-                        (LocalTypeECooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess(5, Cell1);
+                        (LocalTypeECooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.TYPE_E_LOCAL_CELLULAR_COOPERATIONS, Cell1);
 
                     LocalCellularCooperation4.GetLocalNeighborhood();
 
@@ -944,7 +944,7 @@ namespace Infection
 
                     Cell1.CellType = CellTypes.TYPE_F_INFECTED_CELL;
                     Cell1.CellTexture = GetCellTexture(CellTypes.TYPE_F_INFECTED_CELL);
-                    Cell1.Health = 255;
+                    Cell1.Health = Cell.MaxHealth;
                     Cell1.Infected = true;
                     Cell1.LinearMovement1.MovementFriction = 0.94f;
 
@@ -970,7 +970,7 @@ namespace Infection
                     Cell1.CellularBehavior1.Die();
 
                     BrownianCellBehavior1 =
-                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess(7, Cell1, Cell1.Position, Cell1.Radius);
+                        (BrownianCellBehavior)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.BROWNIAN_CELL_BEHAVIOR, Cell1, Cell1.Position, Cell1.Radius);
 
                     BrownianCellBehavior1.MinMovementSpeed = 1f;
                     BrownianCellBehavior1.MaxMovementSpeed = 2f;
@@ -978,7 +978,7 @@ namespace Infection
                     BrownianCellBehavior1.MovementChance = 0.2f;
 
                     LocalCellularCooperation5 =
-                        (LocalTypeFCooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess(6, Cell1);
+                        (LocalTypeFCooperation)CellularUniverse1.CurrentProcessSpace.CreateProcess((int)Cellular_Universe_Processes.TYPE_F_LOCAL_CELLULAR_COOPERATIONS, Cell1);
 
                     LocalCellularCooperation5.ThinkingChance = 0.3f;
                     LocalCellularCooperation5.LocalTypeFCooperationState = LocalTypeFCooperationStates.RETRACTING;
