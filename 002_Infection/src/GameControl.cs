@@ -263,7 +263,7 @@ namespace Infection
                     this.GamePaused = false;
                     break;
                 case GameStates.GENETIC_ENGINEERING:
-                    TCellControl TCellControl1 = ((InputManager)CellularUniverse1.Managers[0]).TCellControl1;
+                    TCellControl TCellControl1 = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1;
                     switch (ArrowSelection)
                     {
                         case 0:
@@ -334,7 +334,7 @@ namespace Infection
                             this.CurrentGameState = GameStates.LEVEL_SELECTION;
                             break;
                         case 2:
-                            ((InputManager)CellularUniverse1.Managers[0]).TCellControl1.LoadGenetics();
+                            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1.LoadGenetics();
                             this.ArrowSelection = 0;
                             this.ArrowVisible = true;
                             this.CurrentGameState = GameStates.GENETIC_ENGINEERING;
@@ -530,43 +530,43 @@ namespace Infection
                     }
                     break;
                 case GameStates.GENETIC_ENGINEERING:
-                    TCellControl TCellControl1 = ((InputManager)CellularUniverse1.Managers[0]).TCellControl1;
+                    TCellControl TCellControl1 = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1;
                     switch (ArrowSelection)
                     {
                         case 0:
                             // Spends one point from slot 0 to raise the chosen coefficient. The
                             // cap is 3 for attack and 4 for the other three, and the point total
                             // stays the same.
-                            if ((TCellControl1.GeneticEngineeringData[0] > 0)&&(TCellControl1.GeneticEngineeringData[1] < 3))
+                            if ((TCellControl1.GeneticEngineeringData[0] > 0)&&(TCellControl1.GeneticEngineeringData[1] < TCellControl.MaxLimbsGenes))
                             {
                                 TCellControl1.GeneticEngineeringData[0] -= 1;
                                 TCellControl1.GeneticEngineeringData[1] += 1;
                             }
                             break;
                         case 1:
-                            if ((TCellControl1.GeneticEngineeringData[0] > 0) && (TCellControl1.GeneticEngineeringData[2] < 4))
+                            if ((TCellControl1.GeneticEngineeringData[0] > 0) && (TCellControl1.GeneticEngineeringData[2] < TCellControl.MaxAbsorptionGenes))
                             {
                                 TCellControl1.GeneticEngineeringData[0] -= 1;
                                 TCellControl1.GeneticEngineeringData[2] += 1;
                             }
                             break;
                         case 2:
-                            if ((TCellControl1.GeneticEngineeringData[0] > 0) && (TCellControl1.GeneticEngineeringData[3] < 4))
+                            if ((TCellControl1.GeneticEngineeringData[0] > 0) && (TCellControl1.GeneticEngineeringData[3] < TCellControl.MaxSpeedGenes))
                             {
                                 TCellControl1.GeneticEngineeringData[0] -= 1;
                                 TCellControl1.GeneticEngineeringData[3] += 1;
                             }
                             break;
                         case 3:
-                            if ((TCellControl1.GeneticEngineeringData[0] > 0) && (TCellControl1.GeneticEngineeringData[4] < 4))
+                            if ((TCellControl1.GeneticEngineeringData[0] > 0) && (TCellControl1.GeneticEngineeringData[4] < TCellControl.MaxHealingGenes))
                             {
                                 TCellControl1.GeneticEngineeringData[0] -= 1;
                                 TCellControl1.GeneticEngineeringData[4] += 1;
                             }
                             break;
                         case 4:
-                            ((InputManager)CellularUniverse1.Managers[0]).TCellControl1.SaveGenetics();
-                            ((InputManager)CellularUniverse1.Managers[0]).TCellControl1.UpdateTCellGenetics();
+                            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1.SaveGenetics();
+                            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1.UpdateTCellGenetics();
                             ArrowSelection = 0;
                             ArrowVisible = true;
                             CurrentGameState = GameStates.LEVEL_SELECTION;
