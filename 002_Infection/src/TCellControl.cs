@@ -195,9 +195,9 @@ namespace Infection
         private float Angle1;
 
         /// <summary>
-        /// An auxiliar flag.;
+        /// The turn direction of the aim: +1, -1, or 0 within one step of the stick.
         /// </summary>
-        private int Flag1;
+        private int TurnDirection;
 
         // Constructor
 
@@ -219,10 +219,10 @@ namespace Infection
         /// </summary>
         public void LoadGenetics()
         {
-            // The storage device is owned by the InputManager, which is expected at Managers[0].
+            // The storage device is owned by the InputManager, which is expected in the input manager slot.
             // If no device was chosen or it was unplugged, loading is skipped and
             // GeneticEngineeringData keeps its current values.
-            Device = ((InputManager)CellularUniverse1.Managers[0]).Device;
+            Device = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Device;
 
             if(Device == null || !Device.IsConnected)
             { 
@@ -300,7 +300,7 @@ namespace Infection
         public void SaveGenetics()
         {
             // Saving is skipped silently when the InputManager has no connected device.
-            Device = ((InputManager)CellularUniverse1.Managers[0]).Device;
+            Device = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Device;
 
             if (Device == null || !Device.IsConnected)
             {
@@ -464,7 +464,7 @@ namespace Infection
                         {
                             CellularUniverse1.SoundGenerator1.GenerateGrabbingSound();
 
-                            ((InputManager)CellularUniverse1.Managers[0]).Vibrate(10, 0.4f);
+                            ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Vibrate(10, 0.4f);
 
                             // Only the first matching cell among the 6 closest, within 3 radii, is
                             // grabbed.
@@ -479,7 +479,7 @@ namespace Infection
 
                     if (!GrabbingCell) // if it didn't grab, then shoot
                     {
-                        ((InputManager)CellularUniverse1.Managers[0]).Vibrate(10, 0.3f);
+                        ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).Vibrate(10, 0.3f);
                         Shoot();
                     }
                 }
@@ -508,7 +508,7 @@ namespace Infection
                 ThumbRealAngle = Transformations.GetRealAngle(ThumbVector);
                 ThumbScalar = ThumbVector.Length();
 
-                // Flag1 is the turn direction: +1 turns toward a larger angle, -1 toward a smaller
+                // TurnDirection: +1 turns toward a larger angle, -1 toward a smaller
                 // one, and 0 means the aim is within one step of the stick. A gap over π flips the
                 // direction so the cell turns the shorter way. Example: 0.1 against 6.0 gives
                 // -5.9, which first gives +1 and then flips to -1, so the cell turns through 0.
@@ -516,23 +516,23 @@ namespace Infection
 
                 if (Angle1 < -AimingSpeed)
                 {
-                    Flag1 = 1;
+                    TurnDirection = 1;
                 }
                 else if (Angle1 > AimingSpeed)
                 {
-                    Flag1 = -1;
+                    TurnDirection = -1;
                 }
                 else
                 {
-                    Flag1 = 0;
+                    TurnDirection = 0;
                 }
 
                 if (Math.Abs(Angle1) > 3.14159f)
                 {
-                    Flag1 *= -1;
+                    TurnDirection *= -1;
                 }
 
-                if (Flag1 == 0)
+                if (TurnDirection == 0)
                 {
                     TCell.RotationAngle = ThumbRealAngle;
                 }
@@ -540,7 +540,7 @@ namespace Infection
                 {
                     // The turn rate scales with how far the stick is pushed. At full tilt it is
                     // AimingSpeed, about π/50 rad per frame.
-                    TCell.RotationAngle += ThumbScalar * Flag1 * AimingSpeed;
+                    TCell.RotationAngle += ThumbScalar * TurnDirection * AimingSpeed;
                 }
             }
 
