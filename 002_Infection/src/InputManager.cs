@@ -40,7 +40,7 @@ namespace Infection
         private Vector2 Position;
 
         public InputManager()
-            : base(0)
+            : base((int)Cellular_Universe_Managers.INPUT_MANAGER)
         {
             HasStorageDevice = false;
             CheckingForStorageDevice = false;
@@ -77,8 +77,7 @@ namespace Infection
                 {
                     if (CurrentGamePadState.IsButtonDown(Buttons.A) || CurrentGamePadState.IsButtonDown(Buttons.Start))
                     {
-                        CellularUniverse SomeCellularUniverse = (CellularUniverse)CurrentUniverse;
-                        SomeCellularUniverse.SoundGenerator1.GenerateMenuSelectSound();
+                        ((CellularUniverse)CurrentUniverse).SoundGenerator1.GenerateMenuSelectSound();
                         // OkButtonDown is set here so the same held press is not read again as a
                         // menu selection on the next frame.
                         GameControl1.OkButtonDown = true;                        
@@ -145,8 +144,7 @@ namespace Infection
                     }
                     HasStorageDevice = true;
 
-                    CellularUniverse SomeCellularUniverse = (CellularUniverse)CurrentUniverse;
-                    SomeCellularUniverse.LevelGenerator1.LoadLevels();
+                    ((CellularUniverse)CurrentUniverse).LevelGenerator1.LoadLevels();
                     TCellControl1.LoadGenetics();
                     TCellControl1.UpdateTCellGenetics();
                 }
@@ -283,8 +281,7 @@ namespace Infection
                 {
                     if (!GameControl1.OkButtonDown)
                     {
-                        CellularUniverse SomeCellularUniverse = (CellularUniverse)CurrentUniverse;
-                        SomeCellularUniverse.SoundGenerator1.GenerateMenuSelectSound();
+                        ((CellularUniverse)CurrentUniverse).SoundGenerator1.GenerateMenuSelectSound();
                         PauseGame();
                     }
                     GameControl1.OkButtonDown = true;                    
@@ -321,8 +318,7 @@ namespace Infection
             {
                 GameControl1.GetDrawingProperties();
 
-                CellularUniverse SomeCellularUniverse = (CellularUniverse)CurrentUniverse;
-                spriteBatch.Draw(SomeCellularUniverse.PresentationTexture, GameControl1.DrawingMenuScreenRectangle, Color.White);
+                spriteBatch.Draw(((CellularUniverse)CurrentUniverse).PresentationTexture, GameControl1.DrawingMenuScreenRectangle, Color.White);
             }            
             else if (GameControl1.MenuActive)
             {
@@ -365,7 +361,7 @@ namespace Infection
                 if (GameControl1.CurrentGameState == GameStates.LEVEL_SELECTION)
                 {                  
                     Font2 = ((CellularUniverse)CurrentUniverse).Font2;
-                    float Result;
+                    float LevelData;
                     // Fifteen level entries are drawn, each 300 units to the right of its arrow
                     // position. A value of 0 reads as ready, -1 as classified, and anything else
                     // is shown as a percentage.
@@ -373,18 +369,18 @@ namespace Infection
                     {
                         Position.X = GameControl1.ExperimentMenuArrowPositions[i,0] + 300;
                         Position.Y = GameControl1.ExperimentMenuArrowPositions[i, 1];
-                        Result = ((CellularUniverse)CurrentUniverse).LevelGenerator1.LevelsData[i];
-                        if (Result == 0.0f)
+                        LevelData = ((CellularUniverse)CurrentUniverse).LevelGenerator1.LevelsData[i];
+                        if (LevelData == 0.0f)
                         {
                             spriteBatch.DrawString(Font2, "*READY*", Position, Color.Green);
                         }
-                        else if (Result == -1.0f)
+                        else if (LevelData == -1.0f)
                         {
                             spriteBatch.DrawString(Font2, "CLASSIFIED", Position, Color.Red);
                         }
                         else
                         {
-                            spriteBatch.DrawString(Font2, Result.ToString() + "%", Position, Color.Black);
+                            spriteBatch.DrawString(Font2, LevelData.ToString() + "%", Position, Color.Black);
                         }
                     }
                 }                
