@@ -46,8 +46,8 @@ namespace Infection
                         // the limb keeps its last heading.
                         if (this.CurrentUniverse.Randomness.NextDouble() < 0.2)
                         {
-                            this.Limb1.Speed.X = ((Cell)this.DestinationCell).Position.X - this.Limb1.Position.X;
-                            this.Limb1.Speed.Y = ((Cell)this.DestinationCell).Position.Y - this.Limb1.Position.Y;
+                            this.Limb1.Speed.X = this.DestinationCell.Position.X - this.Limb1.Position.X;
+                            this.Limb1.Speed.Y = this.DestinationCell.Position.Y - this.Limb1.Position.Y;
                             // If the limb sits on the target, (1,1) is used so that Normalize
                             // never divides by zero.
                             if (this.Limb1.Speed.X == 0 && this.Limb1.Speed.Y == 0)

@@ -43,9 +43,9 @@ namespace Infection
             this.LocalTypeACooperation1.GetLocalNeighborhood();
 
             // Think
-            float Randomness = (float)this.CurrentUniverse.Randomness.NextDouble();
+            float RandomNumber = (float)this.CurrentUniverse.Randomness.NextDouble();
 
-            if (Randomness < this.LocalTypeACooperation1.ThinkingChance)
+            if (RandomNumber < this.LocalTypeACooperation1.ThinkingChance)
             {
                 this.Think();
             }
@@ -67,13 +67,13 @@ namespace Infection
             this.LocalTypeACooperation1.GetGeometry();
             this.LocalTypeACooperation1.GetChances();
 
-            float Randomness = (float)this.CurrentUniverse.Randomness.NextDouble();
+            float RandomNumber = (float)this.CurrentUniverse.Randomness.NextDouble();
 
             switch (this.LocalTypeACooperation1.LocalTypeACooperationState)
             {
                 case LocalTypeACooperationStates.RETRACTING:
                     // Change state
-                    if (Randomness < this.LocalTypeACooperation1.RestingChance)
+                    if (RandomNumber < this.LocalTypeACooperation1.RestingChance)
                     {
                         // Every transition drops the limbs and both targets, so the new state
                         // always starts by searching afresh.
@@ -82,7 +82,7 @@ namespace Infection
                         this.LocalTypeACooperation1.ClosestHealthyCell = null;
                         this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.RESTING;
                     }
-                    else if (Randomness < this.LocalTypeACooperation1.RestingChance + this.LocalTypeACooperation1.HuntingChance)
+                    else if (RandomNumber < this.LocalTypeACooperation1.RestingChance + this.LocalTypeACooperation1.HuntingChance)
                     {
                         this.InfectedCell1.RetractLimbs();
                         this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -93,14 +93,14 @@ namespace Infection
 
                 case LocalTypeACooperationStates.HUNTING:
                     // Change state
-                    if (Randomness < this.LocalTypeACooperation1.RestingChance)
+                    if (RandomNumber < this.LocalTypeACooperation1.RestingChance)
                     {
                         this.InfectedCell1.RetractLimbs();
                         this.LocalTypeACooperation1.ClosestInfectedCell = null;
                         this.LocalTypeACooperation1.ClosestHealthyCell = null;
                         this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.RESTING;
                     }
-                    else if (Randomness < this.LocalTypeACooperation1.RestingChance + this.LocalTypeACooperation1.RetractingChance)
+                    else if (RandomNumber < this.LocalTypeACooperation1.RestingChance + this.LocalTypeACooperation1.RetractingChance)
                     {
                         this.InfectedCell1.RetractLimbs();
                         this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -111,14 +111,14 @@ namespace Infection
 
                 case LocalTypeACooperationStates.ATTACKING:
                     // Change state
-                    if (Randomness < this.LocalTypeACooperation1.RestingChance)
+                    if (RandomNumber < this.LocalTypeACooperation1.RestingChance)
                     {
                         this.InfectedCell1.RetractLimbs();
                         this.LocalTypeACooperation1.ClosestInfectedCell = null;
                         this.LocalTypeACooperation1.ClosestHealthyCell = null;
                         this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.RESTING;
                     }
-                    else if (Randomness < this.LocalTypeACooperation1.RestingChance + this.LocalTypeACooperation1.HuntingChance)
+                    else if (RandomNumber < this.LocalTypeACooperation1.RestingChance + this.LocalTypeACooperation1.HuntingChance)
                     {
                         this.InfectedCell1.RetractLimbs();
                         this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -129,14 +129,14 @@ namespace Infection
 
                 case LocalTypeACooperationStates.RESTING:
                     // Change state
-                    if (Randomness < this.LocalTypeACooperation1.RetractingChance)
+                    if (RandomNumber < this.LocalTypeACooperation1.RetractingChance)
                     {
                         this.InfectedCell1.RetractLimbs();
                         this.LocalTypeACooperation1.ClosestInfectedCell = null;
                         this.LocalTypeACooperation1.ClosestHealthyCell = null;
                         this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.RETRACTING;
                     }
-                    else if (Randomness < this.LocalTypeACooperation1.RetractingChance + this.LocalTypeACooperation1.HuntingChance)
+                    else if (RandomNumber < this.LocalTypeACooperation1.RetractingChance + this.LocalTypeACooperation1.HuntingChance)
                     {
                         this.InfectedCell1.RetractLimbs();
                         this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -164,7 +164,7 @@ namespace Infection
                     {
                         // More than 5 neighbours counts as enough contact, so the cell stops
                         // retracting and rests.
-                        if (this.InfectedCell1.LocalCellularNeighborhood.Count > 5)
+                        if (this.InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeACooperation.MaxNeighbors)
                         {
                             this.InfectedCell1.RetractLimbs();
                             this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -191,7 +191,7 @@ namespace Infection
                             this.LocalTypeACooperation1.GetGeometry();
 
                             // Growing a limb
-                            if (this.InfectedCell1.LocalLimbNeighborhood.Count == 0 && this.LocalTypeACooperation1.CellInfectedCellVector.Length() < 400f)
+                            if (this.InfectedCell1.LocalLimbNeighborhood.Count == 0 && this.LocalTypeACooperation1.CellInfectedCellVector.Length() < LocalTypeACooperation.RetractingRange)
                             {
                                 ((CellularUniverse)this.CurrentUniverse).LimbGenerator1.GrowLimb(this.InfectedCell1);
                                 this.InfectedCell1.ReachCell(this.LocalTypeACooperation1.ClosestInfectedCell);
@@ -202,10 +202,10 @@ namespace Infection
                                 // Speed gains 2 units along the direction only while its length is
                                 // below 2, which caps how fast the cell is pushed. The total can
                                 // still reach just under 4.
-                                if (this.InfectedCell1.Speed.Length() < 2f)
+                                if (this.InfectedCell1.Speed.Length() < LocalTypeACooperation.SpeedLimit)
                                 {
-                                    this.InfectedCell1.Speed.X += 2f * this.LocalTypeACooperation1.NormalCellInfectedCellVector.X;
-                                    this.InfectedCell1.Speed.Y += 2f * this.LocalTypeACooperation1.NormalCellInfectedCellVector.Y;
+                                    this.InfectedCell1.Speed.X += LocalTypeACooperation.MovingSpeed * this.LocalTypeACooperation1.NormalCellInfectedCellVector.X;
+                                    this.InfectedCell1.Speed.Y += LocalTypeACooperation.MovingSpeed * this.LocalTypeACooperation1.NormalCellInfectedCellVector.Y;
                                 }
                             }
                         }
@@ -216,14 +216,14 @@ namespace Infection
                     // Has no closest healthy cell
                     if (this.LocalTypeACooperation1.ClosestHealthyCell == null)
                     {
-                        if (this.InfectedCell1.LocalCellularNeighborhood.Count < 2)
+                        if (this.InfectedCell1.LocalCellularNeighborhood.Count < LocalTypeACooperation.MinNeighbors)
                         {
                             this.InfectedCell1.RetractLimbs();
                             this.LocalTypeACooperation1.ClosestInfectedCell = null;
                             this.LocalTypeACooperation1.ClosestHealthyCell = null;
                             this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.RETRACTING;
                         }
-                        else if (this.InfectedCell1.LocalCellularNeighborhood.Count > 5)
+                        else if (this.InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeACooperation.MaxNeighbors)
                         {
                             this.InfectedCell1.RetractLimbs();
                             this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -245,7 +245,7 @@ namespace Infection
                                     this.CellCellVector.Y = ((LocalTypeACooperation)Cell1.LocalCellularCooperation1).ClosestHealthyCell.Position.Y - this.InfectedCell1.Position.Y;
 
                                     // Changing to attacking state
-                                    if (this.CellCellVector.Length() < 500f)
+                                    if (this.CellCellVector.Length() < LocalTypeACooperation.HuntingRange)
                                     {
                                         this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.ATTACKING;
                                         this.LocalTypeACooperation1.ClosestHealthyCell = ((LocalTypeACooperation)Cell1.LocalCellularCooperation1).ClosestHealthyCell;
@@ -272,7 +272,7 @@ namespace Infection
                             this.LocalTypeACooperation1.GetGeometry();
 
                             // Attack-ready state
-                            if (this.LocalTypeACooperation1.CellHealthyCellVector.Length() < 230f)
+                            if (this.LocalTypeACooperation1.CellHealthyCellVector.Length() < LocalTypeACooperation.AttackingRange)
                             {
                                 this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.ATTACKING;
                             }
@@ -308,7 +308,7 @@ namespace Infection
                         else
                         {
                             // Not enough neighborhood - Go back to retracting
-                            if (this.InfectedCell1.LocalCellularNeighborhood.Count < 2)
+                            if (this.InfectedCell1.LocalCellularNeighborhood.Count < LocalTypeACooperation.MinNeighbors)
                             {
                                 this.InfectedCell1.RetractLimbs();
                                 this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -316,7 +316,7 @@ namespace Infection
                                 this.LocalTypeACooperation1.LocalTypeACooperationState = LocalTypeACooperationStates.RETRACTING;
                             }
                             // Too many neighbors - Go back to resting
-                            else if (this.InfectedCell1.LocalCellularNeighborhood.Count > 5)
+                            else if (this.InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeACooperation.MaxNeighbors)
                             {
                                 this.InfectedCell1.RetractLimbs();
                                 this.LocalTypeACooperation1.ClosestInfectedCell = null;
@@ -332,7 +332,7 @@ namespace Infection
                                     this.LocalTypeACooperation1.GetGeometry();
 
                                     // Ready to attack
-                                    if (this.LocalTypeACooperation1.CellHealthyCellVector.Length() < 230f)
+                                    if (this.LocalTypeACooperation1.CellHealthyCellVector.Length() < LocalTypeACooperation.AttackingRange)
                                     {
                                         ((CellularUniverse)this.CurrentUniverse).LimbGenerator1.GrowLimb(this.InfectedCell1);
                                         this.InfectedCell1.ReachCell(this.LocalTypeACooperation1.ClosestHealthyCell);
@@ -340,10 +340,10 @@ namespace Infection
                                     // Closing in
                                     else
                                     {
-                                        if (this.InfectedCell1.Speed.Length() < 2f)
+                                        if (this.InfectedCell1.Speed.Length() < LocalTypeACooperation.SpeedLimit)
                                         {
-                                            this.InfectedCell1.Speed.X += 2f * this.LocalTypeACooperation1.NormalCellHealthyCellVector.X;
-                                            this.InfectedCell1.Speed.Y += 2f * this.LocalTypeACooperation1.NormalCellHealthyCellVector.Y;
+                                            this.InfectedCell1.Speed.X += LocalTypeACooperation.MovingSpeed * this.LocalTypeACooperation1.NormalCellHealthyCellVector.X;
+                                            this.InfectedCell1.Speed.Y += LocalTypeACooperation.MovingSpeed * this.LocalTypeACooperation1.NormalCellHealthyCellVector.Y;
                                         }
                                     }
                                 }

@@ -148,10 +148,9 @@ namespace Infection
                         {
 
                             LocalTypeBCooperation1.GetGeometry();
-                            // Length() is compared with 20*20 = 400, which works as a reach
-                            // distance of 400 units and not 20. A limb grows only if the cell has
-                            // no limb yet.
-                            if(this.InfectedCell1.LocalLimbNeighborhood.Count==0 && LocalTypeBCooperation1.CellInfectedCellVector.Length()<20.0f*20.0f)
+                            // The cell reaches toward an infected cell within RetractingRange.
+                            // A limb grows only if the cell has no limb yet.
+                            if(this.InfectedCell1.LocalLimbNeighborhood.Count==0 && LocalTypeBCooperation1.CellInfectedCellVector.Length()<LocalTypeBCooperation.RetractingRange)
                             {
                                 ((CellularUniverse)this.CurrentUniverse).LimbGenerator1.GrowLimb(this.InfectedCell1);
                                 this.InfectedCell1.ReachCell(LocalTypeBCooperation1.ClosestInfectedCell);
@@ -161,10 +160,10 @@ namespace Infection
                                 // The push is added only while speed is below 2, which bounds the
                                 // speed this steering can build up; later motion steps may add
                                 // more.
-                                if(this.InfectedCell1.Speed.Length()<2.0f)
+                                if(this.InfectedCell1.Speed.Length()<LocalTypeBCooperation.SpeedLimit)
                                 {
-                                    this.InfectedCell1.Speed.X+=2.0f*LocalTypeBCooperation1.NormalCellInfectedCellVector.X;
-                                    this.InfectedCell1.Speed.Y+=2.0f*LocalTypeBCooperation1.NormalCellInfectedCellVector.Y;
+                                    this.InfectedCell1.Speed.X+=LocalTypeBCooperation.MovingSpeed*LocalTypeBCooperation1.NormalCellInfectedCellVector.X;
+                                    this.InfectedCell1.Speed.Y+=LocalTypeBCooperation.MovingSpeed*LocalTypeBCooperation1.NormalCellInfectedCellVector.Y;
                                 }
                             }
                         }
@@ -182,7 +181,7 @@ namespace Infection
                             LocalTypeBCooperation1.ClosestHealthyCell=null;
                             LocalTypeBCooperation1.LocalTypeBCooperationState=LocalTypeBCooperationStates.RETRACTING;
                         }
-                        else if(this.InfectedCell1.LocalCellularNeighborhood.Count>5)
+                        else if(this.InfectedCell1.LocalCellularNeighborhood.Count>LocalTypeBCooperation.MaxNeighbors)
                         {
                             this.InfectedCell1.RetractLimbs();
                             LocalTypeBCooperation1.ClosestInfectedCell=null;
@@ -203,7 +202,7 @@ namespace Infection
                                 {
                                     CellCellVector.X = ((LocalTypeBCooperation)LocalCell.LocalCellularCooperation1).ClosestHealthyCell.Position.X-this.InfectedCell1.Position.X;
                                     CellCellVector.Y = ((LocalTypeBCooperation)LocalCell.LocalCellularCooperation1).ClosestHealthyCell.Position.Y-this.InfectedCell1.Position.Y;
-                                    if (CellCellVector.Length()<500.0f)
+                                    if (CellCellVector.Length()<LocalTypeBCooperation.HuntingRange)
                                     {
                                         LocalTypeBCooperation1.LocalTypeBCooperationState=LocalTypeBCooperationStates.ATTACKING;
                                         LocalTypeBCooperation1.ClosestHealthyCell=((LocalTypeBCooperation)LocalCell.LocalCellularCooperation1).ClosestHealthyCell;
@@ -231,7 +230,7 @@ namespace Infection
                             // Hunting turns into attacking inside 240 units. The same 240
                             // threshold decides limb growth in ATTACKING, so a new attacker can
                             // reach at once.
-                            if(LocalTypeBCooperation1.CellHealthyCellVector.Length()<240.0f)
+                            if(LocalTypeBCooperation1.CellHealthyCellVector.Length()<LocalTypeBCooperation.AttackingRange)
                             {
                                 LocalTypeBCooperation1.LocalTypeBCooperationState=LocalTypeBCooperationStates.ATTACKING;
                             }
@@ -267,7 +266,7 @@ namespace Infection
                                 LocalTypeBCooperation1.ClosestHealthyCell=null;
                                 LocalTypeBCooperation1.LocalTypeBCooperationState=LocalTypeBCooperationStates.RETRACTING;
                             }
-                            else if(this.InfectedCell1.LocalCellularNeighborhood.Count>5)
+                            else if(this.InfectedCell1.LocalCellularNeighborhood.Count>LocalTypeBCooperation.MaxNeighbors)
                             {
                                 this.InfectedCell1.RetractLimbs();
                                 LocalTypeBCooperation1.ClosestInfectedCell=null;
@@ -281,17 +280,17 @@ namespace Infection
                                 if(this.InfectedCell1.LocalLimbNeighborhood.Count==0)
                                 {
                                     LocalTypeBCooperation1.GetGeometry();
-                                    if(LocalTypeBCooperation1.CellHealthyCellVector.Length()<240.0f)
+                                    if(LocalTypeBCooperation1.CellHealthyCellVector.Length()<LocalTypeBCooperation.AttackingRange)
                                     {
                                         ((CellularUniverse)this.CurrentUniverse).LimbGenerator1.GrowLimb(this.InfectedCell1);
                                         this.InfectedCell1.ReachCell(LocalTypeBCooperation1.ClosestHealthyCell);           
                                     }
                                     else
                                     {
-                                        if(this.InfectedCell1.Speed.Length()<2.0f)
+                                        if(this.InfectedCell1.Speed.Length()<LocalTypeBCooperation.SpeedLimit)
                                         {
-                                            this.InfectedCell1.Speed.X+=2.0f*LocalTypeBCooperation1.NormalCellHealthyCellVector.X;
-                                            this.InfectedCell1.Speed.Y+=2.0f*LocalTypeBCooperation1.NormalCellHealthyCellVector.Y;
+                                            this.InfectedCell1.Speed.X+=LocalTypeBCooperation.MovingSpeed*LocalTypeBCooperation1.NormalCellHealthyCellVector.X;
+                                            this.InfectedCell1.Speed.Y+=LocalTypeBCooperation.MovingSpeed*LocalTypeBCooperation1.NormalCellHealthyCellVector.Y;
                                         }
                                     }
                                 }

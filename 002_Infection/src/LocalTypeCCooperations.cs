@@ -82,7 +82,7 @@ namespace Infection
                     // they stop reaching for it.
                     if (LocalTypeCCooperation1.ClosestHealthyCell.Infected ||
                         InfectedCell1.LocalCellularNeighborhood.Contains(LocalTypeCCooperation1.ClosestHealthyCell) ||
-                        LocalTypeCCooperation1.CellHealthyCellVector.Length() > 530f)
+                        LocalTypeCCooperation1.CellHealthyCellVector.Length() > LocalTypeCCooperation.HuntingRange)
                     {
                         // Clearing the target makes the next update search again.
                         LocalTypeCCooperation1.ClosestHealthyCell = null;
@@ -111,8 +111,8 @@ namespace Infection
                             {
                                 // The step is 3 units along the unit vector, so a target straight
                                 // along X moves the cell by (3, 0) each update.
-                                InfectedCell1.Position.X += 3 * LocalTypeCCooperation1.NormalCellHealthyCellVector.X;
-                                InfectedCell1.Position.Y += 3 * LocalTypeCCooperation1.NormalCellHealthyCellVector.Y;
+                                InfectedCell1.Position.X += LocalTypeCCooperation.MovingSpeed * LocalTypeCCooperation1.NormalCellHealthyCellVector.X;
+                                InfectedCell1.Position.Y += LocalTypeCCooperation.MovingSpeed * LocalTypeCCooperation1.NormalCellHealthyCellVector.Y;
                             }
                         }
                     }

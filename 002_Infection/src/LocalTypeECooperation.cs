@@ -100,7 +100,7 @@ namespace Infection
         {
             // Neighbour-count overrides come first: no neighbours means retract for sure, and more
             // than MaxNeighbors means rest for sure.
-            if (InfectedCell.LocalCellularNeighborhood.Count == 0)
+            if (InfectedCell.LocalCellularNeighborhood.Count == MinNeighbors)
             {
                 RetractingChance = 1;
                 AttackingChance = 0;

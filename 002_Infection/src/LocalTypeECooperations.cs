@@ -156,20 +156,19 @@ namespace Infection
                             // A limb is grown only when the cell has none and the target is within
                             // 400. Otherwise the cell is pushed toward the target.
                             if (InfectedCell1.LocalLimbNeighborhood.Count == 0 &&
-                                LocalTypeECooperation1.CellInfectedCellVector.Length() < 400.0f)//Limbless and alone
+                                LocalTypeECooperation1.CellInfectedCellVector.Length() < LocalTypeECooperation.RetractingRange)//Limbless and alone
                             {
-                                CellularUniverse CurrentCellularUniverse = (CellularUniverse)CurrentUniverse;
-                                CurrentCellularUniverse.LimbGenerator1.GrowLimb(InfectedCell1);
+                                ((CellularUniverse)CurrentUniverse).LimbGenerator1.GrowLimb(InfectedCell1);
                                 InfectedCell1.ReachCell(LocalTypeECooperation1.ClosestInfectedCell);
                             }
                             else
                             {
                                 // The push is added only while speed is under 2, and each push
                                 // adds at most 2, so speed stays below 4 here.
-                                if (InfectedCell1.Speed.Length() < 2.0f)//Keeps the thing under control
+                                if (InfectedCell1.Speed.Length() < LocalTypeECooperation.SpeedLimit)//Keeps the thing under control
                                 {
-                                    InfectedCell1.Speed.X += 2.0f * LocalTypeECooperation1.NormalCellInfectedCellVector.X;
-                                    InfectedCell1.Speed.Y += 2.0f * LocalTypeECooperation1.NormalCellInfectedCellVector.Y;
+                                    InfectedCell1.Speed.X += LocalTypeECooperation.MovingSpeed * LocalTypeECooperation1.NormalCellInfectedCellVector.X;
+                                    InfectedCell1.Speed.Y += LocalTypeECooperation.MovingSpeed * LocalTypeECooperation1.NormalCellInfectedCellVector.Y;
                                 }
                             }
                         }
@@ -187,7 +186,7 @@ namespace Infection
                             LocalTypeECooperation1.ClosestHealthyCell = null;
                             LocalTypeECooperation1.LocalTypeECooperationState = LocalTypeECooperationStates.RETRACTING;
                         }
-                        else if (InfectedCell1.LocalCellularNeighborhood.Count > 5)
+                        else if (InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeECooperation.MaxNeighbors)
                         {
                             InfectedCell1.RetractLimbs();
                             LocalTypeECooperation1.ClosestInfectedCell = null;
@@ -208,7 +207,7 @@ namespace Infection
                                         InfectedCell1.Position.X;
                                     CellCellVector.Y = ((LocalTypeECooperation)InfectedCell.LocalCellularCooperation1).ClosestHealthyCell.Position.Y -
                                         InfectedCell1.Position.Y;
-                                    if (CellCellVector.Length() < 580.0f)
+                                    if (CellCellVector.Length() < LocalTypeECooperation.HuntingRange)
                                     {
                                         LocalTypeECooperation1.LocalTypeECooperationState = LocalTypeECooperationStates.ATTACKING;
                                         LocalTypeECooperation1.ClosestHealthyCell =
@@ -234,7 +233,7 @@ namespace Infection
                             LocalTypeECooperation1.GetGeometry();
                             // The hunt becomes an attack within 250. The limb is grown in the
                             // ATTACKING branch on a later update.
-                            if (LocalTypeECooperation1.CellHealthyCellVector.Length() < 250.0f)
+                            if (LocalTypeECooperation1.CellHealthyCellVector.Length() < LocalTypeECooperation.AttackingRange)
                             {
                                 LocalTypeECooperation1.LocalTypeECooperationState = LocalTypeECooperationStates.ATTACKING;
                             }
@@ -266,7 +265,7 @@ namespace Infection
                         LocalTypeECooperation1.ClosestHealthyCell = null;
                         LocalTypeECooperation1.LocalTypeECooperationState = LocalTypeECooperationStates.RETRACTING;
                     }
-                    else if (InfectedCell1.LocalCellularNeighborhood.Count > 5)
+                    else if (InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeECooperation.MaxNeighbors)
                     {
                         InfectedCell1.RetractLimbs();
                         LocalTypeECooperation1.ClosestInfectedCell = null;
@@ -280,19 +279,18 @@ namespace Infection
                         if (InfectedCell1.LocalLimbNeighborhood.Count == 0)
                         {
                             LocalTypeECooperation1.GetGeometry();
-                            if (LocalTypeECooperation1.CellHealthyCellVector.Length() < 250.0f)
+                            if (LocalTypeECooperation1.CellHealthyCellVector.Length() < LocalTypeECooperation.AttackingRange)
                             {
-                                CellularUniverse CurrentCellularUniverse = (CellularUniverse)CurrentUniverse;
-                                CurrentCellularUniverse.LimbGenerator1.GrowLimb(InfectedCell1);
+                                ((CellularUniverse)CurrentUniverse).LimbGenerator1.GrowLimb(InfectedCell1);
                                 InfectedCell1.ReachCell(LocalTypeECooperation1.ClosestHealthyCell);  
                             }
                             else
                             {
-                                if (InfectedCell1.Speed.Length() < 2.0f)//Keeps the thing under control
+                                if (InfectedCell1.Speed.Length() < LocalTypeECooperation.SpeedLimit)//Keeps the thing under control
                                 {
-                                    InfectedCell1.Speed.X += 2.0f *
+                                    InfectedCell1.Speed.X += LocalTypeECooperation.MovingSpeed *
                                         LocalTypeECooperation1.NormalCellHealthyCellVector.X;
-                                    InfectedCell1.Speed.Y += 2.0f *
+                                    InfectedCell1.Speed.Y += LocalTypeECooperation.MovingSpeed *
                                         LocalTypeECooperation1.NormalCellHealthyCellVector.Y;
                                 }
                             }                            

@@ -206,7 +206,7 @@ namespace Infection
 
             foreach (Cell Cell1 in InfectedCell.ClosestCellsList)
             {
-                if (Cell1.LocalCellularNeighborhood.Count < 6)
+                if (Cell1.LocalCellularNeighborhood.Count < MaxNeighbors)
                 {
                     // Closest infected cell with place to attach
                     this.ClosestInfectedCell = Cell1;

@@ -158,7 +158,7 @@ namespace Infection
                     {
                         // More than six neighbours counts as crowded enough, so the cell rests
                         // instead of looking for more company.
-                        if (InfectedCell1.LocalCellularNeighborhood.Count > 6)
+                        if (InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeFCooperation.MaxNeighbors)
                         {
                             InfectedCell1.RetractLimbs();
                             LocalTypeFCooperation1.ClosestInfectedCell = null;
@@ -181,7 +181,7 @@ namespace Infection
 
                         // A limb is grown only when the cell has none and the target is within 400
                         // units. Otherwise the cell is pushed toward it.
-                        if ((InfectedCell1.LocalLimbNeighborhood.Count == 0) && (LocalTypeFCooperation1.CellInfectedCellVector.Length() < 400.0f))
+                        if ((InfectedCell1.LocalLimbNeighborhood.Count == 0) && (LocalTypeFCooperation1.CellInfectedCellVector.Length() < LocalTypeFCooperation.RetractingRange))
                         {
                             ((CellularUniverse)CurrentUniverse).LimbGenerator1.GrowLimb(InfectedCell1);
                             InfectedCell1.ReachCell(LocalTypeFCooperation1.ClosestInfectedCell);
@@ -191,10 +191,10 @@ namespace Infection
                             // The push happens only below speed 2, so repeated updates cannot
                             // build speed without limit. One push adds up to 2 along the unit
                             // direction.
-                            if (InfectedCell1.Speed.Length() < 2.0f)
+                            if (InfectedCell1.Speed.Length() < LocalTypeFCooperation.SpeedLimit)
                             {
-                                InfectedCell1.Speed.X += +2.0f * LocalTypeFCooperation1.NormalCellInfectedCellVector.X;
-                                InfectedCell1.Speed.Y += +2.0f * LocalTypeFCooperation1.NormalCellInfectedCellVector.Y;
+                                InfectedCell1.Speed.X += LocalTypeFCooperation.MovingSpeed * LocalTypeFCooperation1.NormalCellInfectedCellVector.X;
+                                InfectedCell1.Speed.Y += LocalTypeFCooperation.MovingSpeed * LocalTypeFCooperation1.NormalCellInfectedCellVector.Y;
                             }
                         }
                     }
@@ -205,14 +205,14 @@ namespace Infection
                         // Fewer than two neighbours makes the cell retract toward others before
                         // hunting; more than six makes it rest. Only two to six neighbours allow
                         // hunting.
-                        if (InfectedCell1.LocalCellularNeighborhood.Count < 2)
+                        if (InfectedCell1.LocalCellularNeighborhood.Count < LocalTypeFCooperation.MinNeighbors)
                         {
                             InfectedCell1.RetractLimbs();
                             LocalTypeFCooperation1.ClosestInfectedCell = null;
                             LocalTypeFCooperation1.ClosestHealthyCell = null;
                             LocalTypeFCooperation1.LocalTypeFCooperationState = LocalTypeFCooperationStates.RETRACTING;
                         }
-                        else if (InfectedCell1.LocalCellularNeighborhood.Count > 6)
+                        else if (InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeFCooperation.MaxNeighbors)
                         {
                             InfectedCell1.RetractLimbs();
                             LocalTypeFCooperation1.ClosestInfectedCell = null;
@@ -233,7 +233,7 @@ namespace Infection
                                     CellCellVector.X = ((LocalTypeFCooperation)TestCellularTarget.LocalCellularCooperation1).ClosestHealthyCell.Position.X - InfectedCell1.Position.X;
                                     CellCellVector.Y = ((LocalTypeFCooperation)TestCellularTarget.LocalCellularCooperation1).ClosestHealthyCell.Position.Y - InfectedCell1.Position.Y;
 
-                                    if (CellCellVector.Length() < 500.0f)
+                                    if (CellCellVector.Length() < LocalTypeFCooperation.HuntingRange)
                                     {
                                         LocalTypeFCooperation1.LocalTypeFCooperationState = LocalTypeFCooperationStates.ATTACKING;
                                         LocalTypeFCooperation1.ClosestHealthyCell = ((LocalTypeFCooperation)TestCellularTarget.LocalCellularCooperation1).ClosestHealthyCell;
@@ -258,7 +258,7 @@ namespace Infection
 
                         // Below 330 units the hunt turns into an attack. The same distance limits
                         // limb growth in ATTACKING, so a new attacker can grow a limb right away.
-                        if (LocalTypeFCooperation1.CellHealthyCellVector.Length() < 330.0f)
+                        if (LocalTypeFCooperation1.CellHealthyCellVector.Length() < LocalTypeFCooperation.AttackingRange)
                         {
                             LocalTypeFCooperation1.LocalTypeFCooperationState = LocalTypeFCooperationStates.ATTACKING;
                         }
@@ -277,14 +277,14 @@ namespace Infection
                         InfectedCell1.RetractLimbs();
                         LocalTypeFCooperation1.ClosestHealthyCell = null;
                     }
-                    else if (InfectedCell1.LocalCellularNeighborhood.Count < 2)
+                    else if (InfectedCell1.LocalCellularNeighborhood.Count < LocalTypeFCooperation.MinNeighbors)
                     {
                         InfectedCell1.RetractLimbs();
                         LocalTypeFCooperation1.ClosestInfectedCell = null;
                         LocalTypeFCooperation1.ClosestHealthyCell = null;
                         LocalTypeFCooperation1.LocalTypeFCooperationState = LocalTypeFCooperationStates.RETRACTING;
                     }
-                    else if (InfectedCell1.LocalCellularNeighborhood.Count > 6)
+                    else if (InfectedCell1.LocalCellularNeighborhood.Count > LocalTypeFCooperation.MaxNeighbors)
                     {
                         InfectedCell1.RetractLimbs();
                         LocalTypeFCooperation1.ClosestInfectedCell = null;
@@ -298,17 +298,17 @@ namespace Infection
                         if (InfectedCell1.LocalLimbNeighborhood.Count == 0)
                         {
                             LocalTypeFCooperation1.GetGeometry();
-                            if (LocalTypeFCooperation1.CellHealthyCellVector.Length() < 330.0f)
+                            if (LocalTypeFCooperation1.CellHealthyCellVector.Length() < LocalTypeFCooperation.AttackingRange)
                             {
                                 ((CellularUniverse)CurrentUniverse).LimbGenerator1.GrowLimb(InfectedCell1);
                                 InfectedCell1.ReachCell(LocalTypeFCooperation1.ClosestHealthyCell);
                             }
                             else
                             {
-                                if (InfectedCell1.Speed.Length() < 2.0f)
+                                if (InfectedCell1.Speed.Length() < LocalTypeFCooperation.SpeedLimit)
                                 {
-                                    InfectedCell1.Speed.X += +2.0f * LocalTypeFCooperation1.NormalCellHealthyCellVector.X;
-                                    InfectedCell1.Speed.Y += +2.0f * LocalTypeFCooperation1.NormalCellHealthyCellVector.Y;
+                                    InfectedCell1.Speed.X += LocalTypeFCooperation.MovingSpeed * LocalTypeFCooperation1.NormalCellHealthyCellVector.X;
+                                    InfectedCell1.Speed.Y += LocalTypeFCooperation.MovingSpeed * LocalTypeFCooperation1.NormalCellHealthyCellVector.Y;
                                 }
                             }
                         }
