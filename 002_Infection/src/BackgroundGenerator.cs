@@ -234,7 +234,6 @@ namespace Infection
 
 
             Cell PreviousCell = CellularUniverse1.CellGenerator1.GenerateIndependentCell(CellTypes.HARD_STRUCTURAL_CELL, Positions.ElementAt(0));
-            Cell FirstCell = PreviousCell;
             Cell CurrentCell;
             for (int i = 1; i < Positions.Count; ++i)
             {
@@ -900,8 +899,7 @@ namespace Infection
             // first keeps earlier tentacles from moving where this one starts.
             Position.X = Origin.X;
             Position.Y = Origin.Y;
-            Cell TheCell = CellularUniverse1.CellGenerator1.GenerateIndependentCell(CellTypes.SOFT_STRUCTURAL_CELL, Position);
-            Cell PreviousCell = TheCell;
+            Cell PreviousCell = CellularUniverse1.CellGenerator1.GenerateIndependentCell(CellTypes.SOFT_STRUCTURAL_CELL, Position);
             Cell CurrentCell;
             for (int i = 1; i < Size; ++i)
             {

@@ -389,7 +389,7 @@ namespace Infection
         {
             TCellControl TCellControl1 = ((InputManager)CellularUniverse1.Managers[(int)Cellular_Universe_Managers.INPUT_MANAGER]).TCellControl1;
 
-            if ((int)CurrentLevel < 14 && LevelsData[(int)CurrentLevel + 1] == -1)
+            if ((int)CurrentLevel < (int)Levels.LEVEL15 && LevelsData[(int)CurrentLevel + 1] == -1)
             {
                 LevelsData[(int)CurrentLevel + 1] = 0;
                 LevelFinished = true;
